@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// Water area: kills the rider on entry and gives any body inside a drag of 10.
+/// </summary>
+public class water_upthrust : MonoBehaviour {
+	GameObject player; rider_death rd;
+	
+	void Update ()
+	{
+		// The rider is looked up until found, since it may appear after this object. Before that,
+		// player is null and a trigger entry would throw.
+		if(player == null)
+			{player = GameObject.FindGameObjectWithTag("rider");
+				rd = player.GetComponent<rider_death>();
+			 }
+	}
+
+	void OnTriggerEnter(Collider col)
+	{
+		if(col.gameObject.name == player.name)
+		{
+			rd.kill();
+		}
+
+	}
+
+	void OnTriggerStay(Collider col)
+	{
+		if (col.rigidbody!=null)
+		{
+			col.rigidbody.drag=10f;
+		}
+
+	}
+
+	void OnTriggerExit (Collider col)
+	{
+		}
+
+
+
+
+	}
