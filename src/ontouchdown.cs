@@ -26,9 +26,10 @@ public class ontouchdown : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Passing false leaves the touched name set, so the same tap is seen again next frame.
+	/// Passing false leaves the touched name set, so the same tap is seen again next frame; no
+	/// argument clears it.
 	/// </summary>
-	public void touchcomplete(bool touchonce){
+	public void touchcomplete(bool touchonce = true){
 		if(touchonce){
 			touched_object = null;
 		}
