@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Kit;
 
 // The engine stand-in is one process-wide engine, so tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -106,52 +107,52 @@ class Level
 	{
 		controls = Engine.Prefab(() =>
 		{
-			var gc = Kit.Obj("gui controller", null, "gui controller");
+			var gc = Obj("gui controller", null, "gui controller");
 			var o = gc.AddComponent<optimize_buttons_multires>();
-			GUITexture Tex(string n) { var t = Kit.Obj(n, gc).AddComponent<GUITexture>(); Kit.Anim(t.gameObject, "button down", "button up"); return t; }
+			GUITexture Tex(string n) { var t = Obj(n, gc).AddComponent<GUITexture>(); Anim(t.gameObject, "button down", "button up"); return t; }
 			o.gas = Tex("gas"); o.brake = Tex("brake"); o.jump = Tex("jump"); o.jumpr = Tex("jumpr"); o.left = Tex("left"); o.right = Tex("right");
 			return gc;
 		});
 		bike = Engine.Prefab(Bike);
-		guiCam = Kit.Cam("gui camera", "Untagged").gameObject;
-		var hud = Kit.Obj("hud", guiCam);
-		checkpointButton = Kit.Button("checkpoint", hud, 0, 0, "checkpoint active", "checkpoint idle");
+		guiCam = Cam("gui camera", "Untagged").gameObject;
+		var hud = Obj("hud", guiCam);
+		checkpointButton = Button("checkpoint", hud, 0, 0, "checkpoint active", "checkpoint idle");
 		checkpointButton.AddComponent<checkpoint_button_script>().guicamera = guiCam;
-		timer = Kit.Obj("timer", hud);
+		timer = Obj("timer", hud);
 		timer.AddComponent<TextMesh>();
 		timer.AddComponent<timer>().cp_button = checkpointButton;
-		crashes = Kit.Obj("crashes", hud);
+		crashes = Obj("crashes", hud);
 		crashes.AddComponent<TextMesh>();
 		crashes.AddComponent<no_of_crashes>();
-		background = Kit.Obj("level background");
+		background = Obj("level background");
 		background.AddComponent<GUITexture>();
 		background.AddComponent<level_background>();
-		Kit.Obj("controls").AddComponent<instanciate_controls>().accelerometer_controls = controls;
-		stats = Kit.Obj("stats", null, "stats");
+		Obj("controls").AddComponent<instanciate_controls>().accelerometer_controls = controls;
+		stats = Obj("stats", null, "stats");
 		pls = stats.AddComponent<player_level_stats>();
-		end = Kit.Obj("level_end", null, "level_end");
+		end = Obj("level_end", null, "level_end");
 		end.AddComponent<level_end>();
-		start = Kit.Obj("start", null, "level_start");
+		start = Obj("start", null, "level_start");
 		start.AddComponent<level_begin>();
 		var c1 = (cp1 = Checkpoint("checkpoint1", 20)).AddComponent<checkpoint1>();
-		c1.linerender_gameobject = Lines(cp1); c1.buzzer = Kit.Clip("buzzer");
+		c1.linerender_gameobject = Lines(cp1); c1.buzzer = Clip("buzzer");
 		var c2 = (cp2 = Checkpoint("checkpoint2", 40)).AddComponent<checkpoint2>();
-		c2.linerender_gameobject = Lines(cp2); c2.buzzer = Kit.Clip("buzzer");
-		mainCam = Kit.Obj("Main Camera", null, "MainCamera");
+		c2.linerender_gameobject = Lines(cp2); c2.buzzer = Clip("buzzer");
+		mainCam = Obj("Main Camera", null, "MainCamera");
 		mainCam.AddComponent<Camera>();
 		mainCam.AddComponent<camera_focus>();
-		spawn = Kit.Obj("spawn", null, "spawn");
+		spawn = Obj("spawn", null, "spawn");
 		spawn.transform.position = new Vector3(0, 1, 0);
 		spawner = spawn.AddComponent<instantiate_bike>();
 		spawner.bike = bike.transform;
-		ground = Kit.Obj("ground", null, "floor");
+		ground = Obj("ground", null, "floor");
 		ground.AddComponent<Collider>().size = new Vector3(200, 1, 20);
 		ground.transform.position = new Vector3(0, -0.5f, 0);
 	}
 
 	static GameObject Checkpoint(string name, float x)
 	{
-		var cp = Kit.Obj(name, null, name);
+		var cp = Obj(name, null, name);
 		cp.transform.position = new Vector3(x, 0, 0);
 		cp.AddComponent<AudioSource>();
 		return cp;
@@ -160,15 +161,15 @@ class Level
 	static GameObject[] Lines(GameObject cp)
 	{
 		var lines = new GameObject[3];
-		for (int i = 0; i < 3; i++) (lines[i] = Kit.Obj("line" + i, cp)).AddComponent<LineRenderer>();
+		for (int i = 0; i < 3; i++) (lines[i] = Obj("line" + i, cp)).AddComponent<LineRenderer>();
 		return lines;
 	}
 
 	/// <summary>The bike prefab: body, wheels, spine with three springs, lights, smoke, ray probe, and the rider.</summary>
 	static GameObject Bike()
 	{
-		var root = Kit.Obj("dirtbike", null, "Player");
-		GameObject Part(string n, string tag = null) { var p = Kit.Obj(n, root, tag); p.AddComponent<Rigidbody>(); p.AddComponent<Collider>(); return p; }
+		var root = Obj("dirtbike", null, "Player");
+		GameObject Part(string n, string tag = null) { var p = Obj(n, root, tag); p.AddComponent<Rigidbody>(); p.AddComponent<Collider>(); return p; }
 		GameObject Hinged(string n) { var p = Part(n); p.AddComponent<HingeJoint>(); return p; }
 		var body = Part("body", "bike");
 		var spine = Part("middle spine");
@@ -176,12 +177,12 @@ class Level
 		var bet = root.AddComponent<bike_engine_touch>();
 		bet.bike = body; bet.rearwheel = Hinged("rear_wheel"); bet.frontwheel = Hinged("front_wheel"); bet.middlespine = spine;
 		bet.frontsuspension = Part("front suspension");
-		(bet.exhaust_smoke = Kit.Obj("exhaust", root)).AddComponent<ParticleSystem>();
-		(bet.rearlight = Kit.Obj("rear light", root)).AddComponent<Light>();
-		bet.raycast = Kit.Obj("probe", root);
+		(bet.exhaust_smoke = Obj("exhaust", root)).AddComponent<ParticleSystem>();
+		(bet.rearlight = Obj("rear light", root)).AddComponent<Light>();
+		bet.raycast = Obj("probe", root);
 		bet.raycast.transform.localPosition = new Vector3(0, -0.5f, 0);
-		bet.headlight = Kit.Obj("head light", root); bet.taillight = Kit.Obj("tail light", root);
-		bet.shadow = Kit.Obj("shadow", root);
+		bet.headlight = Obj("head light", root); bet.taillight = Obj("tail light", root);
+		bet.shadow = Obj("shadow", root);
 		var blob = bet.shadow.AddComponent<blob_shadow>();
 		blob.bike = body; blob.fixpos = new Vector3(0, -1, 0);
 		var head = Part("head", "rider");
@@ -189,7 +190,7 @@ class Level
 		var rd = head.AddComponent<rider_death>();
 		rd.lefthand = Hinged("left hand"); rd.righthand = Hinged("right hand"); rd.leftfoot = Hinged("left foot"); rd.rightfoot = Hinged("right foot");
 		rd.middlespine = spine; rd.bike = root; rd.bike_chasis = body; rd.rearwheel = bet.rearwheel; rd.frontwheel = bet.frontwheel;
-		rd.ouch = new[] { Kit.Clip("ouch") }; rd.nocollision = new GameObject[0];
+		rd.ouch = new[] { Clip("ouch") }; rd.nocollision = new GameObject[0];
 		return root;
 	}
 }

@@ -1,28 +1,30 @@
 using GooglePlayGames;
 using UnityEngine;
 using Xunit;
+using static Kit;
+using static UnityEngine.Engine;
 
 public class LaunchTests
 {
 	static void Launch()
 	{
-		Engine.Scene("splash", () =>
+		Scene("splash", () =>
 		{
-			var splash = Kit.Obj("splash");
+			var splash = Obj("splash");
 			splash.AddComponent<GUITexture>();
-			Kit.Anim(splash, "splash");
+			Anim(splash, "splash");
 			splash.AddComponent<splash_screen>();
-			Kit.Obj("analytics").AddComponent<GoogleAnalytics>();
-			Kit.Obj("graphics level").AddComponent<graphics_level>();
+			Obj("analytics").AddComponent<GoogleAnalytics>();
+			Obj("graphics level").AddComponent<graphics_level>();
 		});
-		Engine.Load("splash");
-		for (int i = 0; i < 100 && Application.loadedLevelName != "mainmenu"; i++) Engine.Step();
+		Load("splash");
+		for (int i = 0; i < 100 && Application.loadedLevelName != "mainmenu"; i++) Step();
 	}
 
 	[Fact]
 	public void J1_launch_counts_signs_in_and_loads_the_main_menu_keeping_graphics()
 	{
-		Kit.Start();
+		Start();
 		PlayerPrefs.SetInt("graphics_level", 0);
 		Launch();
 		Assert.Equal("mainmenu", Application.loadedLevelName);
@@ -41,7 +43,7 @@ public class LaunchTests
 	[InlineData(1, 1, true)]
 	public void Sign_in_is_asked_on_launches_1_11_21_or_silently_when_signed_in(int launchesBefore, int signedIn, bool asked)
 	{
-		Kit.Start();
+		Start();
 		PlayerPrefs.SetInt("game_launch_count", launchesBefore);
 		PlayerPrefs.SetInt("authenticated", signedIn);
 		Launch();
@@ -52,7 +54,7 @@ public class LaunchTests
 	[Fact]
 	public void In_the_editor_sign_in_fails_and_the_flag_saves_0()
 	{
-		Kit.Start();
+		Start();
 		Application.isEditor = true;
 		Launch();
 		Assert.Equal(0, PlayerPrefs.GetInt("authenticated", -1));

@@ -3,6 +3,8 @@ using GooglePlayGames;
 using GooglePlayGames.Android;
 using UnityEngine;
 using Xunit;
+using static Kit;
+using static UnityEngine.Engine;
 
 public class MenuTests
 {
@@ -14,42 +16,42 @@ public class MenuTests
 	static Menu MainMenu(bool withSettings)
 	{
 		var m = new Menu();
-		Engine.Build(() =>
+		Build(() =>
 		{
-			m.cam = Kit.Cam("Main Camera").gameObject;
-			Kit.Anim(m.cam, "mainmenu camera", "exit menu", "settings menu", "level_select menu");
-			m.gui = Kit.Obj("gui");
-			Kit.Anim(m.gui, "mainmenu menu");
-			m.text = Kit.Obj("enter the game");
-			m.play = Kit.Button("play", Kit.Anim(Kit.Obj("play button"), "mainmenu play").gameObject, -4, 4);
-			m.setting = Kit.Button("setting", Kit.Anim(Kit.Obj("setting button"), "mainmenu setting").gameObject, 0, 4);
-			m.exit = Kit.Button("exit", Kit.Anim(Kit.Obj("exit button"), "mainmenu exit").gameObject, 4, 4);
-			m.settingmenu = Kit.Obj("settings menu");
-			m.settingBack = Kit.Button("back", m.settingmenu, 7, 2, "back button");
-			m.levelselect = Kit.Obj("level select");
-			m.levelBack = Kit.Button("back", m.levelselect, 7, 2, "back button");
-			m.confirm = Kit.Obj("confirm exit");
-			Kit.Anim(m.confirm, "confirmexit");
-			m.yes = Kit.Button("yes", m.confirm, -2, -2);
-			m.no = Kit.Button("no", m.confirm, 2, -2);
+			m.cam = Cam("Main Camera").gameObject;
+			Anim(m.cam, "mainmenu camera", "exit menu", "settings menu", "level_select menu");
+			m.gui = Obj("gui");
+			Anim(m.gui, "mainmenu menu");
+			m.text = Obj("enter the game");
+			m.play = Button("play", Anim(Obj("play button"), "mainmenu play").gameObject, -4, 4);
+			m.setting = Button("setting", Anim(Obj("setting button"), "mainmenu setting").gameObject, 0, 4);
+			m.exit = Button("exit", Anim(Obj("exit button"), "mainmenu exit").gameObject, 4, 4);
+			m.settingmenu = Obj("settings menu");
+			m.settingBack = Button("back", m.settingmenu, 7, 2, "back button");
+			m.levelselect = Obj("level select");
+			m.levelBack = Button("back", m.levelselect, 7, 2, "back button");
+			m.confirm = Obj("confirm exit");
+			Anim(m.confirm, "confirmexit");
+			m.yes = Button("yes", m.confirm, -2, -2);
+			m.no = Button("no", m.confirm, 2, -2);
 			m.confirm.SetActive(false);
-			var menu = Kit.Obj("main menu");
+			var menu = Obj("main menu");
 			menu.AddComponent<AudioSource>();
 			m.mm = menu.AddComponent<mainmenu>();
 			m.mm.cam = m.cam; m.mm.gui = m.gui; m.mm.enterthegame_text = m.text; m.mm.confirmexit = m.confirm;
 			m.mm.play_collider = m.play; m.mm.setting_collider = m.setting; m.mm.exit_collider = m.exit;
-			m.mm.settingmenu = m.settingmenu; m.mm.levelselect_menu = m.levelselect; m.mm.click = Kit.Clip("click");
+			m.mm.settingmenu = m.settingmenu; m.mm.levelselect_menu = m.levelselect; m.mm.click = Clip("click");
 			if (!withSettings) return;
-			Kit.Obj("graphics level").AddComponent<graphics_level>();
-			var musicGo = Kit.Obj("menu music");
+			Obj("graphics level").AddComponent<graphics_level>();
+			var musicGo = Obj("menu music");
 			m.music = musicGo.AddComponent<AudioSource>();
 			for (int i = 0; i < Choices.Length; i++)
-				Kit.Button(Choices[i], m.settingmenu, -7 + i % 5 * 3, -4 + i / 5 * 2).AddComponent<TextMesh>();
+				Button(Choices[i], m.settingmenu, -7 + i % 5 * 3, -4 + i / 5 * 2).AddComponent<TextMesh>();
 			m.settingmenu.AddComponent<AudioSource>();
 			m.set = m.settingmenu.AddComponent<settings>();
-			m.set.mainmenuscript = menu; m.set.mainmenusound = musicGo; m.set.click = Kit.Clip("click");
+			m.set.mainmenuscript = menu; m.set.mainmenusound = musicGo; m.set.click = Clip("click");
 		});
-		Engine.Step();
+		Step();
 		return m;
 	}
 
@@ -59,135 +61,123 @@ public class MenuTests
 	[Fact]
 	public void J2_main_menu_intro_then_play_and_exit_open_and_close()
 	{
-		Kit.Start();
+		Start();
 		var m = MainMenu(false);
 		Assert.False(m.settingmenu.activeSelf);
 		Assert.False(m.levelselect.activeSelf);
-		Kit.Tap(m.text);
+		Tap(m.text);
 		Assert.True(m.cam.animation.IsPlaying("mainmenu camera"));
-		Engine.Run(0.6f);
+		Run(0.6f);
 		Assert.False(m.text.activeSelf);
 
-		Kit.Tap(m.play);
+		Tap(m.play);
 		Assert.True(m.levelselect.activeSelf);
 		Assert.True(m.cam.animation.IsPlaying("level_select menu"));
-		Kit.Tap(m.levelBack);
-		Engine.Run(0.6f);
+		Tap(m.levelBack);
+		Run(0.6f);
 		Assert.False(m.levelselect.activeSelf);
 
-		Kit.Tap(m.exit);
+		Tap(m.exit);
 		Assert.False(m.confirm.activeSelf);
-		Engine.Run(0.6f);
+		Run(0.6f);
 		Assert.True(m.confirm.activeSelf);
-		Kit.Tap(m.no);
+		Tap(m.no);
 		Assert.False(m.confirm.activeSelf);
-		Assert.False(Engine.quit);
-		Engine.Step();
-		Kit.Tap(m.exit);
-		Engine.Run(0.6f);
-		Kit.Tap(m.yes);
-		Assert.True(Engine.quit);
+		Assert.False(quit);
+		Step();
+		Tap(m.exit);
+		Run(0.6f);
+		Tap(m.yes);
+		Assert.True(quit);
 	}
 
 	[Fact]
 	public void Escape_opens_the_exit_confirm_and_back_from_settings_raises_savesetting()
 	{
-		Kit.Start();
+		Start();
 		var m = MainMenu(false);
-		Engine.KeyDown(KeyCode.Escape);
-		Engine.Run(0.6f);
+		KeyDown(KeyCode.Escape);
+		Run(0.6f);
 		Assert.True(m.confirm.activeSelf);
-		Engine.KeyDown(KeyCode.Escape);
-		Engine.Step();
+		KeyDown(KeyCode.Escape);
+		Step();
 		Assert.False(m.confirm.activeSelf);
 
-		Engine.Step();
-		Kit.Tap(m.setting);
+		Step();
+		Tap(m.setting);
 		Assert.True(m.settingmenu.activeSelf);
-		Kit.Tap(m.settingBack);
+		Tap(m.settingBack);
 		Assert.True(m.mm.savesetting);
-		Engine.Run(0.6f);
+		Run(0.6f);
 		Assert.False(m.settingmenu.activeSelf);
+	}
+
+	/// <summary>The Play Games menu: login, leaderboard, achievements, info and the two link buttons.</summary>
+	static GameObject[] PlayGamesMenu()
+	{
+		PlayGamesPlatform.Activate();
+		var b = new GameObject[6];
+		Build(() =>
+		{
+			Cam("Main Camera");
+			var clips = new[] { "button press rotate", "leaderboard button", "achievement button" };
+			for (int i = 0; i < 6; i++) b[i] = Button("button" + i, null, i < 3 ? -6 : 6, 4 - i % 3 * 2, clips[i % 3], "button press size");
+			var go = Obj("gui menu");
+			go.AddComponent<AudioSource>();
+			var g = go.AddComponent<gui_mainmenu>();
+			g.login_button = b[0]; g.leaderboard_button = b[1]; g.achievement_button = b[2];
+			g.info_button = b[3]; g.fb_button = b[4]; g.gplus_button = b[5];
+			g.fb_link = "https://fb.example/game"; g.gplus_link = "https://plus.example/game";
+		});
+		Step();
+		return b;
 	}
 
 	[Fact]
 	public void J3_play_games_menu_signs_in_slides_buttons_and_opens_uis_and_links()
 	{
-		Kit.Start();
-		PlayGamesPlatform.Activate();
-		GameObject login = null, lb = null, ach = null, info = null, fb = null, gplus = null;
-		Engine.Build(() =>
-		{
-			Kit.Cam("Main Camera");
-			login = Kit.Button("login", null, -6, 4, "button press rotate");
-			lb = Kit.Button("leaderboard", null, -6, 2, "leaderboard button", "button press size");
-			ach = Kit.Button("achievements", null, -6, 0, "achievement button", "button press size");
-			info = Kit.Button("info", null, 6, 4, "button press rotate");
-			fb = Kit.Button("fb", null, 6, 2, "leaderboard button", "button press size");
-			gplus = Kit.Button("gplus", null, 6, 0, "achievement button", "button press size");
-			var go = Kit.Obj("gui menu");
-			go.AddComponent<AudioSource>();
-			var g = go.AddComponent<gui_mainmenu>();
-			g.login_button = login; g.leaderboard_button = lb; g.achievement_button = ach;
-			g.info_button = info; g.fb_button = fb; g.gplus_button = gplus;
-			g.fb_link = "https://fb.example/game"; g.gplus_link = "https://plus.example/game";
-		});
-		Engine.Step();
+		Start();
+		var b = PlayGamesMenu();
+		GameObject login = b[0], lb = b[1], ach = b[2];
 		Assert.False(lb.activeSelf);
 		var client = (AndroidClient)((PlayGamesPlatform)Social.Active).client;
 
-		Kit.Tap(login);
+		Tap(login);
 		Assert.Equal(1, PlayerPrefs.GetInt("authenticated"));
 		Assert.True(lb.activeSelf && ach.activeSelf);
 		Assert.True(lb.animation.IsPlaying("leaderboard button"));
-		Kit.Tap(lb);
+		Tap(lb);
 		Assert.StartsWith("leaderboards", client.shown.Last());
-		Kit.Tap(ach);
+		Tap(ach);
 		Assert.StartsWith("achievements", client.shown.Last());
-		Kit.Tap(login);
+		Tap(login);
 		Assert.True(lb.activeSelf);
-		Engine.Run(0.45f);
+		Run(0.45f);
 		Assert.False(lb.activeSelf || ach.activeSelf);
 
-		Kit.Tap(info);
-		Assert.True(fb.activeSelf && gplus.activeSelf);
-		Kit.Tap(fb);
-		Kit.Tap(gplus);
-		Assert.Equal(new[] { "https://fb.example/game", "https://plus.example/game" }, Engine.urls);
+		Tap(b[3]);
+		Assert.True(b[4].activeSelf && b[5].activeSelf);
+		Tap(b[4]);
+		Tap(b[5]);
+		Assert.Equal(new[] { "https://fb.example/game", "https://plus.example/game" }, urls);
 	}
 
 	[Fact]
 	public void Sign_in_refused_by_the_editor_client_saves_0()
 	{
-		Kit.Start();
+		Start();
 		Application.isEditor = true;
-		PlayGamesPlatform.Activate();
-		GameObject login = null;
-		Engine.Build(() =>
-		{
-			Kit.Cam("Main Camera");
-			login = Kit.Button("login", null, -6, 4, "button press rotate");
-			var go = Kit.Obj("gui menu");
-			go.AddComponent<AudioSource>();
-			var g = go.AddComponent<gui_mainmenu>();
-			g.login_button = login;
-			g.leaderboard_button = Kit.Obj("leaderboard"); g.achievement_button = Kit.Obj("achievements");
-			g.info_button = Kit.Obj("info"); g.fb_button = Kit.Obj("fb"); g.gplus_button = Kit.Obj("gplus");
-			Kit.Anim(g.leaderboard_button, "leaderboard button");
-			Kit.Anim(g.achievement_button, "achievement button");
-		});
-		Engine.Step();
-		Kit.Tap(login);
+		Tap(PlayGamesMenu()[0]);
 		Assert.Equal(0, PlayerPrefs.GetInt("authenticated", -1));
 	}
 
 	[Fact]
 	public void J4_settings_store_highlight_apply_and_save_each_choice()
 	{
-		Kit.Start();
+		Start();
 		var m = MainMenu(true);
-		Kit.Tap(m.setting);
-		Engine.Step();
+		Tap(m.setting);
+		Step();
 		var expected = new (string button, string key, object value, string pair)[]
 		{
 			("touch", "control_type", "touch", "tilt"), ("tilt", "control_type", "tilt", "touch"),
@@ -200,21 +190,21 @@ public class MenuTests
 		};
 		foreach (var e in expected)
 		{
-			Kit.Tap(Child(m, e.button));
+			Tap(Child(m, e.button));
 			object saved = e.value is string ? PlayerPrefs.GetString(e.key) : PlayerPrefs.GetInt(e.key, -1);
 			Assert.Equal(e.value, saved);
 			Assert.True(Orange(Child(m, e.button)), e.button);
 			Assert.False(Orange(Child(m, e.pair)), e.pair);
 			Assert.True(Child(m, e.button).transform.localScale.x > Child(m, e.pair).transform.localScale.x, e.button);
 			if (e.button == "music off") Assert.Equal(0, m.music.volume);
-			if (e.button == "graphics high") { Engine.Step(); Assert.Equal(3, QualitySettings.GetQualityLevel()); }
+			if (e.button == "graphics high") { Step(); Assert.Equal(3, QualitySettings.GetQualityLevel()); }
 		}
 		Assert.Equal(13, m.settingmenu.audio.oneShots.Count);
-		Engine.Step();
-		Kit.Tap(m.settingBack);
-		Engine.Step();
+		Step();
+		Tap(m.settingBack);
+		Step();
 
-		Kit.Restart();
+		Restart();
 		Assert.Equal("tilt", PlayerPrefs.GetString("control_type"));
 		Assert.Equal(0, PlayerPrefs.GetInt("graphics_level", -1));
 		Assert.Equal(0, PlayerPrefs.GetInt("camera_mode", -1));
@@ -224,10 +214,10 @@ public class MenuTests
 	[Fact]
 	public void Settings_highlight_the_defaults_on_a_first_start()
 	{
-		Kit.Start();
+		Start();
 		var m = MainMenu(true);
-		Kit.Tap(m.setting);
-		Engine.Step();
+		Tap(m.setting);
+		Step();
 		foreach (var name in Choices)
 			Assert.Equal(new[] { "tilt", "small", "music on", "sound fx on", "graphics mid", "fixed" }.Contains(name), Orange(Child(m, name)));
 		Assert.Equal(1, m.music.volume);
@@ -239,22 +229,22 @@ public class MenuTests
 	[InlineData(1, 0)]
 	public void J5_saved_music_and_sound_choices_switch_level_and_menu_audio(int music, int fx)
 	{
-		Kit.Start();
+		Start();
 		PlayerPrefs.SetInt("background_music", music);
 		PlayerPrefs.SetInt("sound_fx", fx);
 		AudioSource level = null, menu = null;
-		Engine.Build(() =>
+		Build(() =>
 		{
-			var lm = Kit.Obj("level music");
+			var lm = Obj("level music");
 			level = lm.AddComponent<AudioSource>();
-			level.clip = Kit.Clip("music");
+			level.clip = Clip("music");
 			lm.AddComponent<level_music>();
-			var mm = Kit.Obj("menu music");
+			var mm = Obj("menu music");
 			menu = mm.AddComponent<AudioSource>();
 			menu.volume = 0.5f;
 			mm.AddComponent<mainmenumusic_on_awake>();
 		});
-		Engine.Step();
+		Step();
 		Assert.Equal(music == 1, level.enabled && level.isPlaying);
 		Assert.Equal(fx, AudioListener.volume);
 		Assert.Equal(music, menu.volume);
@@ -266,49 +256,49 @@ public class MenuTests
 	static Levels LevelSelect()
 	{
 		var l = new Levels();
-		Engine.Build(() =>
+		Build(() =>
 		{
-			Kit.Cam("Main Camera");
-			var menu = Kit.Obj("level select menu");
-			var go = Kit.Obj("levels", menu);
+			Cam("Main Camera");
+			var menu = Obj("level select menu");
+			var go = Obj("levels", menu);
 			go.AddComponent<AudioSource>();
-			Kit.Anim(go, "levelmoveup", "nextpage");
-			var page = Kit.Obj("page", go);
+			Anim(go, "levelmoveup", "nextpage");
+			var page = Obj("page", go);
 			for (int i = 0; i < 3; i++)
 			{
-				var tile = l.tiles[i] = Kit.Button("level" + (i + 1), page, -5 + 5 * i, 0, "tile");
+				var tile = l.tiles[i] = Button("level" + (i + 1), page, -5 + 5 * i, 0, "tile");
 				tile.AddComponent<SpriteRenderer>();
 				var stats = tile.AddComponent<show_level_stats>();
-				stats.leveltime = Kit.Obj("time", tile);
+				stats.leveltime = Obj("time", tile);
 				stats.leveltime.AddComponent<TextMesh>();
-				stats.stars = Enumerable.Range(0, 5).Select(s => Kit.Obj("star" + s, tile)).ToArray();
+				stats.stars = Enumerable.Range(0, 5).Select(s => Obj("star" + s, tile)).ToArray();
 			}
-			l.next = Kit.Button("next", go, 7, -4, "arrow");
-			l.prev = Kit.Button("previous", go, -7, -4, "arrow");
-			l.loading = Kit.Obj("loading");
+			l.next = Button("next", go, 7, -4, "arrow");
+			l.prev = Button("previous", go, -7, -4, "arrow");
+			l.loading = Obj("loading");
 			l.loading.AddComponent<GUITexture>();
-			l.popup = Kit.Obj("popup");
-			Kit.Anim(l.popup, "popup flyin", "popup flyout");
+			l.popup = Obj("popup");
+			Anim(l.popup, "popup flyin", "popup flyout");
 			var pop = l.popup.AddComponent<popup>();
-			pop.popup_bk = Kit.Obj("popup bk", l.popup);
+			pop.popup_bk = Obj("popup bk", l.popup);
 			pop.popup_bk.AddComponent<GUITexture>();
-			l.returnButton = pop.return_button = Kit.Obj("return", l.popup);
+			l.returnButton = pop.return_button = Obj("return", l.popup);
 			pop.return_button.AddComponent<GUITexture>();
-			pop.text_info = Kit.Obj("info", l.popup);
+			pop.text_info = Obj("info", l.popup);
 			pop.text_info.AddComponent<GUIText>();
 			l.popup.SetActive(false);
-			l.ask = Kit.Obj("touch or tilt");
-			Kit.Anim(l.ask, "popup tiltortouch");
+			l.ask = Obj("touch or tilt");
+			Anim(l.ask, "popup tiltortouch");
 			var tot = l.ask.AddComponent<touch_or_tilt>();
-			tot.touch_type = Kit.Button("touch type", l.ask, -3, 0);
-			l.tilt = tot.tilt_type = Kit.Button("tilt type", l.ask, 3, 0);
+			tot.touch_type = Button("touch type", l.ask, -3, 0);
+			l.tilt = tot.tilt_type = Button("tilt type", l.ask, 3, 0);
 			tot.levelselect_menu = menu; tot.loadingScreen = l.loading;
 			l.ask.SetActive(false);
 			l.sel = go.AddComponent<select_level>();
 			l.sel.nextpagearrow = l.next; l.sel.previospagearrow = l.prev; l.sel.loadingscreen = l.loading;
-			l.sel._popup = l.popup; l.sel.lock_icon = new Sprite(); l.sel.ask_control_type = l.ask; l.sel.click = Kit.Clip("click");
+			l.sel._popup = l.popup; l.sel.lock_icon = new Sprite(); l.sel.ask_control_type = l.ask; l.sel.click = Clip("click");
 		});
-		Engine.Step();
+		Step();
 		return l;
 	}
 
@@ -322,7 +312,7 @@ public class MenuTests
 	[Fact]
 	public void J6_level_select_shows_stats_locks_pages_and_loads_an_open_level()
 	{
-		Kit.Start();
+		Start();
 		Played(1, 3, 75.456f);
 		Played(2, 2, 90f);
 		var l = LevelSelect();
@@ -332,24 +322,24 @@ public class MenuTests
 		Assert.Same(l.sel.lock_icon, l.tiles[2].GetComponent<SpriteRenderer>().sprite);
 		Assert.False(l.tiles[2].transform.FindChild("time").gameObject.activeSelf);
 
-		Kit.Tap(l.tiles[2]);
-		Engine.Run(0.6f);
+		Tap(l.tiles[2]);
+		Run(0.6f);
 		Assert.True(l.popup.activeSelf);
 		Assert.Equal("Get atleast 3 Stars in Level 2\n to unlock this level", l.popup.transform.FindChild("info").guiText.text);
-		Kit.Press(l.returnButton.guiTexture, TouchPhase.Began);
-		Engine.Run(0.6f);
+		Press(l.returnButton.guiTexture, TouchPhase.Began);
+		Run(0.6f);
 		Assert.False(l.popup.activeSelf);
 
-		Kit.Tap(l.next);
-		Engine.Step();
+		Tap(l.next);
+		Step();
 		Assert.True(l.prev.activeSelf);
 		Assert.False(l.next.activeSelf);
-		Kit.Tap(l.prev);
-		Engine.Step();
+		Tap(l.prev);
+		Step();
 		Assert.True(l.next.activeSelf);
 
-		Kit.Tap(l.tiles[1]);
-		Engine.Run(0.5f);
+		Tap(l.tiles[1]);
+		Run(0.5f);
 		Assert.Equal("level2", Application.loadedLevelName);
 	}
 
@@ -359,7 +349,7 @@ public class MenuTests
 	[InlineData(0, false)]
 	public void A_level_opens_only_after_3_stars_in_the_one_before(int starsInLevel1, bool open)
 	{
-		Kit.Start();
+		Start();
 		if (starsInLevel1 > 0) Played(1, starsInLevel1, 60);
 		var l = LevelSelect();
 		Assert.True(l.tiles[0].GetComponent<show_level_stats>().is_level_unlocked);
@@ -369,17 +359,17 @@ public class MenuTests
 	[Fact]
 	public void The_first_play_of_level1_asks_touch_or_tilt_saves_it_and_loads_level1()
 	{
-		Kit.Start();
+		Start();
 		var l = LevelSelect();
-		Kit.Tap(l.tiles[0]);
-		Engine.Run(1.1f);
+		Tap(l.tiles[0]);
+		Run(1.1f);
 		Assert.False(l.sel.gameObject.activeSelf);
 		Assert.True(l.ask.activeSelf);
-		Kit.Tap(l.tilt);
+		Tap(l.tilt);
 		Assert.True(l.loading.activeSelf);
-		Engine.Step();
+		Step();
 		Assert.Equal("level1", Application.loadedLevelName);
-		Kit.Restart();
+		Restart();
 		Assert.Equal("tilt", PlayerPrefs.GetString("control_type"));
 	}
 
@@ -389,31 +379,31 @@ public class MenuTests
 	static Pause PauseLevel()
 	{
 		var p = new Pause();
-		Engine.Scene("level1", () =>
+		Scene("level1", () =>
 		{
-			var controller = Kit.Obj("gui controller", null, "gui controller");
-			p.gas = Kit.Obj("gas", controller).AddComponent<GUITexture>();
-			var otd = Kit.Cam("gui camera", "Untagged");
-			p.button = Kit.Button("pause", null, 7, 4);
+			var controller = Obj("gui controller", null, "gui controller");
+			p.gas = Obj("gas", controller).AddComponent<GUITexture>();
+			var otd = Cam("gui camera", "Untagged");
+			p.button = Button("pause", null, 7, 4);
 			p.button.AddComponent<AudioSource>();
-			p.menu = Kit.Obj("pause menu");
-			p.resume = Kit.Button("resume", p.menu, 0, 2, "gui button down");
-			p.restart = Kit.Button("restart", p.menu, 0, 0, "gui button down");
-			p.mainmenu = Kit.Button("main menu", p.menu, 0, -2, "gui button down");
-			p.exit = Kit.Button("exit", p.menu, 0, -4, "gui button down");
-			p.exitMenu = Kit.Obj("exit menu");
-			p.yes = Kit.Button("yes", p.exitMenu, -3, 0, "gui button down");
-			p.no = Kit.Button("no", p.exitMenu, 3, 0, "gui button down");
-			p.checkpoint = Kit.Obj("checkpoint");
+			p.menu = Obj("pause menu");
+			p.resume = Button("resume", p.menu, 0, 2, "gui button down");
+			p.restart = Button("restart", p.menu, 0, 0, "gui button down");
+			p.mainmenu = Button("main menu", p.menu, 0, -2, "gui button down");
+			p.exit = Button("exit", p.menu, 0, -4, "gui button down");
+			p.exitMenu = Obj("exit menu");
+			p.yes = Button("yes", p.exitMenu, -3, 0, "gui button down");
+			p.no = Button("no", p.exitMenu, 3, 0, "gui button down");
+			p.checkpoint = Obj("checkpoint");
 			var pause = p.button.AddComponent<pause>();
-			pause.pausemenu = p.menu; pause.pausemenubk = Kit.Obj("pause bk"); pause.pauseexitmenu = p.exitMenu;
+			pause.pausemenu = p.menu; pause.pausemenubk = Obj("pause bk"); pause.pauseexitmenu = p.exitMenu;
 			pause.checkpoint_button = p.checkpoint; pause.resume_button = p.resume; pause.restart_button = p.restart;
 			pause.mainmenu_button = p.mainmenu; pause.exit_button = p.exit; pause.exit_yes_button = p.yes; pause.exit_no_button = p.no;
-			pause.background = Kit.Anim(Kit.Obj("background"), "background anim").gameObject;
-			pause.guicamera = otd.gameObject; pause.click = Kit.Clip("click");
+			pause.background = Anim(Obj("background"), "background anim").gameObject;
+			pause.guicamera = otd.gameObject; pause.click = Clip("click");
 		});
-		Engine.Load("level1");
-		Engine.Step();
+		Load("level1");
+		Step();
 		return p;
 	}
 
@@ -429,27 +419,27 @@ public class MenuTests
 	[Fact]
 	public void J14_pause_freezes_and_its_menu_resumes_exits_no_and_goes_to_main_menu()
 	{
-		Kit.Start();
+		Start();
 		var p = PauseLevel();
-		Kit.Tap(p.button);
+		Tap(p.button);
 		Paused(p, true);
-		Kit.Tap(p.exit);
-		Engine.Run(0.35f);
+		Tap(p.exit);
+		Run(0.35f);
 		Assert.True(p.exitMenu.activeSelf);
 		Assert.False(p.menu.activeSelf);
-		Kit.Tap(p.no);
-		Engine.Run(0.35f);
+		Tap(p.no);
+		Run(0.35f);
 		Assert.True(p.menu.activeSelf);
-		Kit.Tap(p.resume);
+		Tap(p.resume);
 		Assert.Equal(0.0001f, Time.timeScale);
-		Engine.Run(0.35f);
+		Run(0.35f);
 		Paused(p, false);
 
-		Engine.KeyUp(KeyCode.Escape);
-		Engine.Step();
+		KeyUp(KeyCode.Escape);
+		Step();
 		Paused(p, true);
-		Kit.Tap(p.mainmenu);
-		Engine.Run(0.35f);
+		Tap(p.mainmenu);
+		Run(0.35f);
 		Assert.Equal("mainmenu", Application.loadedLevelName);
 		Assert.Equal(1, Time.timeScale);
 	}
@@ -457,23 +447,23 @@ public class MenuTests
 	[Fact]
 	public void Pause_restart_reloads_the_level_and_exit_yes_quits()
 	{
-		Kit.Start();
+		Start();
 		var p = PauseLevel();
 		var before = p.button;
-		Kit.Tap(p.button);
-		Kit.Tap(p.restart);
-		Engine.Run(0.35f);
+		Tap(p.button);
+		Tap(p.restart);
+		Run(0.35f);
 		Assert.Equal("level1", Application.loadedLevelName);
 		Assert.False(before);
 		Assert.True(p.button);
 		Assert.Equal(1, Time.timeScale);
 
-		Kit.Tap(p.button);
-		Kit.Tap(p.exit);
-		Engine.Run(0.35f);
-		Kit.Tap(p.yes);
-		Engine.Run(0.35f);
-		Assert.True(Engine.quit);
+		Tap(p.button);
+		Tap(p.exit);
+		Run(0.35f);
+		Tap(p.yes);
+		Run(0.35f);
+		Assert.True(quit);
 	}
 
 	/// <summary>The game completed scene on a 1280 x 720 screen.</summary>
@@ -481,54 +471,54 @@ public class MenuTests
 	{
 		Screen.width = 1280; Screen.height = 720;
 		var b = new GameObject[3];
-		Engine.Build(() =>
+		Build(() =>
 		{
-			Kit.Obj("full game features").AddComponent<GUIText>();
-			Kit.Obj("description").AddComponent<GUIText>();
+			Obj("full game features").AddComponent<GUIText>();
+			Obj("description").AddComponent<GUIText>();
 			for (int i = 0; i < 2; i++)
 			{
-				b[i] = Kit.Obj(i == 0 ? "mainmenu button" : "review button");
+				b[i] = Obj(i == 0 ? "mainmenu button" : "review button");
 				b[i].transform.position = new Vector3(0.3f + 0.4f * i, 0.2f, 0);
 				b[i].AddComponent<GUITexture>().pixelInset = new Rect(-60, -30, 120, 60);
-				Kit.Anim(b[i], "mainmenu button");
-				Kit.Obj(i == 0 ? "main menu" : "review", b[i]).AddComponent<GUIText>();
+				Anim(b[i], "mainmenu button");
+				Obj(i == 0 ? "main menu" : "review", b[i]).AddComponent<GUIText>();
 			}
-			b[2] = Kit.Anim(Kit.Obj("fade"), "fade out").gameObject;
-			var last = Kit.Obj("last level").AddComponent<last_level>();
+			b[2] = Anim(Obj("fade"), "fade out").gameObject;
+			var last = Obj("last level").AddComponent<last_level>();
 			last.mainmenu_button = b[0]; last.review_button = b[1]; last.fadeout = b[2];
 			last.full_version = "https://store.example/full";
 		});
-		Engine.Step();
+		Step();
 		return b;
 	}
 
 	[Fact]
 	public void J17_game_completed_sizes_fonts_fades_and_its_buttons_review_and_go_to_main_menu()
 	{
-		Kit.Start();
+		Start();
 		var b = LastLevel();
 		Assert.Equal(64, GameObject.Find("full game features").guiText.fontSize);
 		Assert.Equal(49, GameObject.Find("description").guiText.fontSize);
 		Assert.Equal(42, b[0].transform.FindChild("main menu").guiText.fontSize);
-		Engine.Run(0.6f);
+		Run(0.6f);
 		Assert.False(b[2].activeSelf);
-		Kit.Press(b[1].guiTexture, TouchPhase.Began);
-		Engine.Run(0.6f);
-		Assert.Equal(new[] { "https://store.example/full" }, Engine.urls);
-		Kit.Press(b[0].guiTexture, TouchPhase.Began);
-		Engine.Step();
+		Press(b[1].guiTexture, TouchPhase.Began);
+		Run(0.6f);
+		Assert.Equal(new[] { "https://store.example/full" }, urls);
+		Press(b[0].guiTexture, TouchPhase.Began);
+		Step();
 		Assert.True(b[0].animation.isPlaying);
-		Engine.Run(0.6f);
+		Run(0.6f);
 		Assert.Equal("mainmenu", Application.loadedLevelName);
 	}
 
 	[Fact]
 	public void Escape_in_game_completed_goes_to_main_menu()
 	{
-		Kit.Start();
+		Start();
 		LastLevel();
-		Engine.KeyUp(KeyCode.Escape);
-		Engine.Run(0.6f);
+		KeyUp(KeyCode.Escape);
+		Run(0.6f);
 		Assert.Equal("mainmenu", Application.loadedLevelName);
 	}
 }

@@ -1,12 +1,14 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Kit;
+using static UnityEngine.Engine;
 
 public class RideTests
 {
 	static void Hold(GUITexture t, float seconds)
 	{
-		for (float s = 0; s < seconds; s += 0.02f) { Kit.Press(t, TouchPhase.Stationary); Engine.Step(); }
+		for (float s = 0; s < seconds; s += 0.02f) { Press(t, TouchPhase.Stationary); Step(); }
 	}
 
 	static SpringJoint[] Springs(Level l) { return l.Part("middle spine").GetComponents<SpringJoint>(); }
@@ -14,10 +16,10 @@ public class RideTests
 	[Fact]
 	public void J7_touch_controls_lay_out_and_drive_brake_lean_and_jump()
 	{
-		Kit.Start();
+		Start();
 		PlayerPrefs.SetString("control_type", "touch");
 		PlayerPrefs.SetInt("graphics_level", 0);
-		Engine.Build(() => Kit.Obj("graphics level").AddComponent<graphics_level>());
+		Build(() => Obj("graphics level").AddComponent<graphics_level>());
 		var l = Level.Load();
 		Assert.Equal(new Rect(675, 15, 100, 96), l.Control("gas").pixelInset);
 		Assert.Equal(new Rect(150, 15, 100, 96), l.Control("right").pixelInset);
@@ -41,7 +43,7 @@ public class RideTests
 		Assert.Equal(new[] { 0f, 300f }, Springs(l).Take(2).Select(s => s.spring));
 		Hold(l.Control("jump"), 0.02f);
 		Assert.Equal(500, Springs(l)[2].spring);
-		Engine.Run(0.2f);
+		Run(0.2f);
 		Assert.True(bet.makejumpsound);
 		Assert.Equal(0, Springs(l)[2].spring);
 	}
@@ -49,14 +51,14 @@ public class RideTests
 	[Fact]
 	public void Tilt_leans_by_the_accelerometer_and_graphics_pick_the_lights()
 	{
-		Kit.Start();
+		Start();
 		PlayerPrefs.SetInt("graphics_level", 1);
-		Engine.Build(() => Kit.Obj("graphics level").AddComponent<graphics_level>());
+		Build(() => Obj("graphics level").AddComponent<graphics_level>());
 		var l = Level.Load();
 		Assert.True(l.Part("head light").activeSelf && l.Part("shadow").activeSelf);
 		Assert.False(l.Part("tail light").activeSelf);
-		Engine.Tilt(new Vector3(0.2f, 0, 0));
-		Engine.Run(0.04f);
+		Tilt(new Vector3(0.2f, 0, 0));
+		Run(0.04f);
 		Assert.Equal(new[] { 50f, 300f }, Springs(l).Take(2).Select(s => s.spring));
 		Assert.True(l.Part("body").rigidbody.angularVelocity.z < 0);
 	}
@@ -64,7 +66,7 @@ public class RideTests
 	[Fact]
 	public void A_held_jump_fires_once_and_not_again_before_the_interval()
 	{
-		Kit.Start();
+		Start();
 		var l = Level.Load();
 		var bet = GameObject.FindGameObjectWithTag("Player").GetComponent<bike_engine_touch>();
 		var jump = l.Control("jump");
@@ -72,12 +74,12 @@ public class RideTests
 		Assert.True(bet.makejumpsound);
 		bet.makejumpsound = false;
 		Hold(jump, 0.4f);
-		Kit.Press(jump, TouchPhase.Ended);
-		Engine.Step();
+		Press(jump, TouchPhase.Ended);
+		Step();
 		Hold(jump, 0.2f);
 		Assert.False(bet.makejumpsound);
-		Kit.Press(jump, TouchPhase.Ended);
-		Engine.Run(0.3f);
+		Press(jump, TouchPhase.Ended);
+		Run(0.3f);
 		Hold(jump, 0.2f);
 		Assert.True(bet.makejumpsound);
 	}
@@ -85,10 +87,10 @@ public class RideTests
 	[Fact]
 	public void Controls_stop_once_all_three_spring_joints_are_gone()
 	{
-		Kit.Start();
+		Start();
 		var l = Level.Load();
 		foreach (var s in Springs(l)) s.breakForce = 0;
-		Engine.Step();
+		Step();
 		Assert.Empty(Springs(l));
 		Hold(l.Control("gas"), 0.1f);
 		Assert.Equal(Vector3.zero, l.Part("rear_wheel").rigidbody.angularVelocity);
@@ -97,51 +99,51 @@ public class RideTests
 	[Fact]
 	public void J8_axes_drive_brake_lean_and_jump_only_when_grounded()
 	{
-		Kit.Start();
+		Start();
 		bike_engine be = null;
 		GameObject ground = null;
-		Engine.Build(() =>
+		Build(() =>
 		{
-			var root = Kit.Obj("bike");
+			var root = Obj("bike");
 			be = root.AddComponent<bike_engine>();
-			be.bike = Kit.Obj("body", root); be.rearwheel = Kit.Obj("rear", root); be.frontwheel = Kit.Obj("front", root);
+			be.bike = Obj("body", root); be.rearwheel = Obj("rear", root); be.frontwheel = Obj("front", root);
 			foreach (var p in new[] { be.bike, be.rearwheel, be.frontwheel }) p.AddComponent<Rigidbody>();
-			be.middlespine = Kit.Obj("spine", root);
+			be.middlespine = Obj("spine", root);
 			for (int i = 0; i < 3; i++) be.middlespine.AddComponent<SpringJoint>();
-			(be.exhaust_smoke = Kit.Obj("smoke", root)).AddComponent<ParticleSystem>();
-			(be.rearlight = Kit.Obj("light", root)).AddComponent<Light>();
-			be.jumpraycast = Kit.Obj("probe", root);
-			ground = Kit.Obj("ground");
+			(be.exhaust_smoke = Obj("smoke", root)).AddComponent<ParticleSystem>();
+			(be.rearlight = Obj("light", root)).AddComponent<Light>();
+			be.jumpraycast = Obj("probe", root);
+			ground = Obj("ground");
 			ground.AddComponent<Collider>();
 			ground.transform.position = new Vector3(0, -1, 0);
 		});
 		var springs = be.middlespine.GetComponents<SpringJoint>();
 		Rigidbody rear = be.rearwheel.rigidbody;
-		Engine.Axis("Horizontal", 1);
-		Engine.Run(0.04f);
+		Axis("Horizontal", 1);
+		Run(0.04f);
 		Assert.Equal(-50, rear.angularVelocity.z, 3);
-		Engine.Axis("Horizontal", -1);
-		Engine.Step();
+		Axis("Horizontal", -1);
+		Step();
 		Assert.Equal(Vector3.zero, rear.angularVelocity);
 		Assert.Equal(3, be.rearlight.light.intensity);
-		Engine.Axis("Horizontal2", 1);
-		Engine.Step();
+		Axis("Horizontal2", 1);
+		Step();
 		Assert.Equal(0, springs[0].spring);
-		Engine.Axis("Horizontal2", -1);
-		Engine.Step();
+		Axis("Horizontal2", -1);
+		Step();
 		Assert.Equal(0, springs[1].spring);
 
-		Engine.ButtonDown("Jump");
-		Engine.Step();
+		ButtonDown("Jump");
+		Step();
 		Assert.Equal(500, springs[2].spring);
-		Engine.Run(0.2f);
+		Run(0.2f);
 		Assert.True(be.makejumpsound);
 		Assert.Equal(200, rear.velocity.y, 3);
 
 		ground.SetActive(false);
-		Engine.Run(1);
-		Engine.ButtonDown("Jump");
-		Engine.Run(0.2f);
+		Run(1);
+		ButtonDown("Jump");
+		Run(0.2f);
 		Assert.Equal(0, springs[2].spring);
 		Assert.Equal(200, rear.velocity.y, 3);
 	}
@@ -149,7 +151,7 @@ public class RideTests
 	[Fact]
 	public void J9_spawn_clones_the_bike_the_camera_follows_its_body_and_the_shadow_keeps_its_offset()
 	{
-		Kit.Start();
+		Start();
 		var l = Level.Load();
 		var clone = GameObject.FindGameObjectWithTag("Player");
 		Assert.NotSame(l.bike, clone);
@@ -161,7 +163,7 @@ public class RideTests
 		Assert.Same(body.transform, cf.FocusTarget);
 		body.rigidbody.isKinematic = true;
 		body.rigidbody.velocity = new Vector3(20, 0, 0);
-		Engine.Run(1);
+		Run(1);
 		Assert.Equal(-20, cf.offsetpos.z);
 		Assert.True(l.mainCam.transform.position.z < -19);
 		Assert.Equal(body.transform.position + new Vector3(0, -1, 0), l.Part("shadow").transform.position);
@@ -170,10 +172,10 @@ public class RideTests
 	[Fact]
 	public void Dynamic_camera_looks_at_its_target()
 	{
-		Kit.Start();
+		Start();
 		PlayerPrefs.SetInt("camera_mode", 1);
 		var l = Level.Load();
-		Engine.Run(0.1f);
+		Run(0.1f);
 		Vector3 cam = l.mainCam.transform.position, toBody = (l.Part("body").transform.position - cam).normalized;
 		Assert.True(Vector3.Dot(l.mainCam.transform.forward, toBody) > 0.9999f);
 	}
@@ -181,126 +183,126 @@ public class RideTests
 	[Fact]
 	public void J15_engine_screech_jump_hit_and_dirt_sounds_and_effects()
 	{
-		Kit.Start();
+		Start();
 		var l = Level.Load();
 		AudioSource[] engine = null;
 		AudioSource tires = null, jumps = null;
 		ParticleEmitter sparks = null;
 		ParticleSystem dirt = null;
 		Rigidbody rear = l.Part("rear_wheel").rigidbody, body = l.Part("body").rigidbody;
-		Engine.Build(() =>
+		Build(() =>
 		{
-			var snd = Kit.Obj("engine sound");
+			var snd = Obj("engine sound");
 			engine = Enumerable.Range(0, 4).Select(i => snd.AddComponent<AudioSource>()).ToArray();
 			snd.AddComponent<bike_sounds>().rearwheel = rear.gameObject;
-			var t = Kit.Obj("tires");
+			var t = Obj("tires");
 			tires = t.AddComponent<AudioSource>();
 			var ts = t.AddComponent<tire_sound>();
-			ts.bike = body.gameObject; ts.tirescreech_sound = new[] { Kit.Clip("screech") };
-			var j = Kit.Obj("jumps");
+			ts.bike = body.gameObject; ts.tirescreech_sound = new[] { Clip("screech") };
+			var j = Obj("jumps");
 			jumps = j.AddComponent<AudioSource>();
 			var js = j.AddComponent<jump_sound>();
-			js.player = GameObject.FindGameObjectWithTag("Player"); js.jump = new[] { Kit.Clip("jump") };
+			js.player = GameObject.FindGameObjectWithTag("Player"); js.jump = new[] { Clip("jump") };
 			body.gameObject.AddComponent<AudioSource>();
 			var hit = body.gameObject.AddComponent<bike_hit_sound>();
-			hit.metal = new[] { Kit.Clip("metal") };
-			sparks = (hit.metalspark = Kit.Obj("sparks")).AddComponent<ParticleEmitter>();
+			hit.metal = new[] { Clip("metal") };
+			sparks = (hit.metalspark = Obj("sparks")).AddComponent<ParticleEmitter>();
 			var td = rear.gameObject.AddComponent<tire_dirt>();
-			dirt = (td.tyre_dirt = Kit.Obj("dirt")).AddComponent<ParticleSystem>();
+			dirt = (td.tyre_dirt = Obj("dirt")).AddComponent<ParticleSystem>();
 		});
 		rear.isKinematic = body.isKinematic = true;
 		foreach (var (spin, band) in new[] { (-30f, 1), (-60f, 2), (-15f, 0) })
 		{
 			rear.angularVelocity = new Vector3(0, 0, spin);
-			Engine.Step();
+			Step();
 			Assert.Equal(new[] { band == 0, band == 1, band == 2 }, engine.Take(3).Select(a => a.enabled));
 		}
 		Assert.Equal(1.5f, engine[0].pitch);
 		rear.angularVelocity = new Vector3(0, 0, -2);
-		Kit.Press(l.Control("gas"), TouchPhase.Began);
-		Engine.Step();
+		Press(l.Control("gas"), TouchPhase.Began);
+		Step();
 		Assert.Single(engine[3].oneShots);
 
 		tires.SendMessage("OnCollisionEnter");
 		body.velocity = new Vector3(10, 0, 0);
-		Engine.Step();
+		Step();
 		body.velocity = new Vector3(9.65f, 0, 0);
-		Engine.Step();
+		Step();
 		Assert.Equal("screech", tires.oneShots.Single().clip.name);
 
 		Hold(l.Control("jump"), 0.02f);
-		Engine.Run(0.3f);
+		Run(0.3f);
 		Assert.Single(jumps.oneShots);
 
-		var rock = Kit.Obj("rock", null, "prop");
+		var rock = Obj("rock", null, "prop");
 		body.SendMessage("OnCollisionEnter", new Collision(rock));
 		Assert.Equal("metal", body.audio.oneShots.Single().clip.name);
 		Assert.True(sparks.emit);
-		Engine.Run(0.52f);
+		Run(0.52f);
 		Assert.False(sparks.emit);
 
 		rear.angularVelocity = new Vector3(0, 0, -30);
 		rear.SendMessage("OnCollisionStay", new Collision(l.ground));
-		Engine.Step();
+		Step();
 		Assert.True(dirt.enableEmission);
 		Assert.Equal(30, dirt.emissionRate, 3);
 		rear.SendMessage("OnCollisionExit");
-		Engine.Step();
+		Step();
 		Assert.False(dirt.enableEmission);
 	}
 
 	[Fact]
 	public void J16_ramps_move_turn_and_launch_force_zones_push_triggers_release_and_terrain_gets_its_material()
 	{
-		Kit.Start();
+		Start();
 		var l = Level.Load();
 		GameObject ramp = null, turner = null, launcher = null, zone = null, release = null, actor = null;
 		Terrain terrain = null;
 		var dirt = new PhysicMaterial("dirt");
-		Engine.Build(() =>
+		Build(() =>
 		{
-			GameObject Body(string n, float x) { var g = Kit.Obj(n); g.transform.position = new Vector3(x, 0, 0); g.AddComponent<Rigidbody>().isKinematic = true; return g; }
+			GameObject Body(string n, float x) { var g = Obj(n); g.transform.position = new Vector3(x, 0, 0); g.AddComponent<Rigidbody>().isKinematic = true; return g; }
 			var mr = (ramp = Body("ramp", 10)).AddComponent<moveramp>();
 			mr.speed = new Vector3(2, 0, 0); mr.distance = new Vector3(5, 0, 0);
 			(turner = Body("turner", 0)).AddComponent<rotate_ramp>();
-			Kit.Anim(launcher = Kit.Obj("jump ramp"), "launch").gameObject.AddComponent<jump_ramp>().jump_force = 10;
-			(zone = Kit.Obj("force zone")).AddComponent<force_trigger>().force = 50;
+			Anim(launcher = Obj("jump ramp"), "launch").gameObject.AddComponent<jump_ramp>().jump_force = 10;
+			(zone = Obj("force zone")).AddComponent<force_trigger>().force = 50;
 			actor = Body("crate", 0);
-			(release = Kit.Obj("release")).AddComponent<move_rigidbody_on_trigger>().actor = actor;
-			var t = Kit.Obj("terrain");
+			(release = Obj("release")).AddComponent<move_rigidbody_on_trigger>().actor = actor;
+			var t = Obj("terrain");
 			terrain = t.AddComponent<Terrain>();
 			t.AddComponent<assign_physics>().physicsmaterial = dirt;
 		});
-		Engine.Step();
+		Step();
 		Assert.Same(dirt, terrain.terrainData.physicMaterial);
 		Quaternion turned = turner.transform.rotation;
-		Engine.Step();
+		Step();
 		Assert.Equal(turned * Quaternion.Euler(0, 0, 2), turner.transform.rotation);
 		Rigidbody body = l.Part("body").rigidbody;
 
 		ramp.SendMessage("OnTriggerEnter");
-		Engine.Run(1);
+		Run(1);
 		Assert.InRange(ramp.transform.position.x, 10.5f, 12);
-		Engine.Run(5);
+		Run(5);
 		Assert.InRange(ramp.transform.position.x, 15, 15.05f);
 
 		var wheel = l.Part("rear_wheel").collider;
 		launcher.SendMessage("OnTriggerEnter", wheel);
-		Engine.Run(0.1f);
+		Run(0.1f);
 		Assert.True(launcher.animation.isPlaying);
 		Assert.Equal(10, body.velocity.z, 3);
 		launcher.SendMessage("OnTriggerEnter", wheel);
-		Engine.Run(0.1f);
+		Run(0.1f);
 		Assert.Equal(10, body.velocity.z, 3);
-		Engine.Run(0.4f);
+		Run(0.4f);
 		launcher.SendMessage("OnTriggerEnter", wheel);
-		Engine.Run(0.1f);
+		Run(0.1f);
 		Assert.Equal(20, body.velocity.z, 3);
 
 		float vy = body.velocity.y;
 		zone.SendMessage("OnTriggerEnter");
 		zone.SendMessage("OnTriggerStay", wheel);
-		Engine.Step();
+		Step();
 		Assert.Equal(vy + 1, body.velocity.y, 3);
 
 		release.SendMessage("OnTriggerEnter", wheel);
@@ -310,41 +312,41 @@ public class RideTests
 	[Fact]
 	public void J18_explosion_fire_hose_and_smoke_effects()
 	{
-		Kit.Start();
+		Start();
 		GameObject near = null, far = null, fire = null, hose = null, smoke = null;
 		ParticleSystem flames = null;
-		Engine.Build(() =>
+		Build(() =>
 		{
-			var ex = Kit.Obj("explosion");
+			var ex = Obj("explosion");
 			ex.AddComponent<ParticleSystemMultiplier>().multiplier = 2;
 			ex.AddComponent<ExplosionPhysicsForce>();
-			flames = Kit.Obj("flames", ex).AddComponent<ParticleSystem>();
-			GameObject Crate(string n, float x) { var g = Kit.Obj(n); g.transform.position = new Vector3(x, 0, 0); g.AddComponent<Rigidbody>(); g.AddComponent<Collider>(); return g; }
+			flames = Obj("flames", ex).AddComponent<ParticleSystem>();
+			GameObject Crate(string n, float x) { var g = Obj(n); g.transform.position = new Vector3(x, 0, 0); g.AddComponent<Rigidbody>(); g.AddComponent<Collider>(); return g; }
 			near = Crate("near", 5);
-			Kit.Obj("lid", near).AddComponent<Collider>();
+			Obj("lid", near).AddComponent<Collider>();
 			far = Crate("far", 30);
-			fire = Kit.Obj("fire");
+			fire = Obj("fire");
 			fire.AddComponent<ExtinguishableParticleSystem>();
-			Kit.Obj("flame", fire).AddComponent<ParticleSystem>();
-			var light = Kit.Obj("fire light", fire);
+			Obj("flame", fire).AddComponent<ParticleSystem>();
+			var light = Obj("fire light", fire);
 			light.AddComponent<Light>();
 			light.AddComponent<FireLight>();
-			hose = Kit.Obj("hose");
+			hose = Obj("hose");
 			hose.AddComponent<ParticleSystem>();
 			hose.AddComponent<WaterHoseParticles>().force = 2;
-			smoke = Kit.Obj("smoke");
+			smoke = Obj("smoke");
 			smoke.AddComponent<AudioSource>();
-			smoke.AddComponent<SmokeParticles>().extinguishSounds = new[] { Kit.Clip("hiss"), Kit.Clip("fizz") };
+			smoke.AddComponent<SmokeParticles>().extinguishSounds = new[] { Clip("hiss"), Clip("fizz") };
 		});
-		Engine.Step();
+		Step();
 		Assert.Equal(new[] { 2f, 10f, 7.5f }, new[] { flames.startSize, flames.startSpeed, flames.startLifetime });
 		Assert.Equal(Vector3.zero, near.rigidbody.velocity);
-		Engine.Step();
+		Step();
 		Assert.Equal(6, near.rigidbody.velocity.magnitude, 3);
 		Assert.Equal(Vector3.zero, far.rigidbody.velocity);
 
 		var light = fire.transform.FindChild("fire light");
-		var seen = Enumerable.Range(0, 5).Select(i => { Engine.Step(); return light.light.intensity; }).ToList();
+		var seen = Enumerable.Range(0, 5).Select(i => { Step(); return light.light.intensity; }).ToList();
 		Assert.True(seen.Distinct().Count() > 1 && seen.All(v => v >= 0 && v <= 2));
 		Assert.True(Vector3.Distance(light.localPosition, Vector3.up) <= 0.87f);
 
@@ -362,7 +364,7 @@ public class RideTests
 	[Fact]
 	public void J19_background_covers_the_screen_and_the_hud_sits_at_its_viewport_points()
 	{
-		Kit.Start();
+		Start();
 		var l = Level.Load();
 		var r = l.background.guiTexture.pixelInset;
 		Assert.True(r.x < 0 && r.y < 0 && r.x + r.width >= 800 && r.y + r.height >= 480);
