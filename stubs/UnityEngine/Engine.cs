@@ -113,7 +113,7 @@ namespace UnityEngine
 			foreach (var inv in invokes.ToList())
 				if (Time.time >= inv.at - 1e-6f && invokes.Remove(inv) && !inv.owner.destroyed) Call(inv.owner, inv.method, null, false);
 			foreach (var r in routines.ToList())
-				if (r.frame < frame && Time.time >= r.at - 1e-6f && routines.Remove(r) && !r.owner.destroyed) Resume(r.owner, r.routine);
+				if (r.frame < frame && Time.time >= r.at - 1e-6f && routines.Remove(r) && !r.owner.destroyed) Run(r.owner, r.routine);
 			foreach (var d in destroys.ToList())
 				if (Time.time >= d.at - 1e-6f && destroys.Remove(d)) DestroyNow(d.target);
 			if (pendingLevel != null) { object level = pendingLevel; pendingLevel = null; Load(level); }
@@ -206,10 +206,8 @@ namespace UnityEngine
 
 		internal static void Later(MonoBehaviour mb, string method, float delay) { invokes.Add((mb, method, Time.time + delay)); }
 
-		/// <summary>Runs a coroutine to its first yield now; it resumes next frame, or after WaitForSeconds.</summary>
-		internal static void Run(MonoBehaviour mb, IEnumerator routine) { Resume(mb, routine); }
-
-		static void Resume(MonoBehaviour mb, IEnumerator routine)
+		/// <summary>Runs a coroutine to its next yield now; it resumes next frame, or after WaitForSeconds.</summary>
+		internal static void Run(MonoBehaviour mb, IEnumerator routine)
 		{
 			try
 			{
