@@ -111,14 +111,17 @@ namespace UnityEngine
 			}
 			foreach (var mb in Live()) Call(mb, "Update", null, false);
 			foreach (var inv in invokes.ToList())
-				if (Time.time >= inv.at - 1e-6f && invokes.Remove(inv) && !inv.owner.destroyed) Call(inv.owner, inv.method, null, false);
+				if (Due(inv.at) && invokes.Remove(inv) && !inv.owner.destroyed) Call(inv.owner, inv.method, null, false);
 			foreach (var r in routines.ToList())
-				if (r.frame < frame && Time.time >= r.at - 1e-6f && routines.Remove(r) && !r.owner.destroyed) Run(r.owner, r.routine);
+				if (r.frame < frame && Due(r.at) && routines.Remove(r) && !r.owner.destroyed) Run(r.owner, r.routine);
 			foreach (var d in destroys.ToList())
-				if (Time.time >= d.at - 1e-6f && destroys.Remove(d)) DestroyNow(d.target);
+				if (Due(d.at) && destroys.Remove(d)) DestroyNow(d.target);
 			if (pendingLevel != null) { object level = pendingLevel; pendingLevel = null; Load(level); }
 			Input.Clear();
 		}
+
+		/// <summary>Whether a time of scaled Time.time has come, allowing for float rounding.</summary>
+		static bool Due(float at) { return Time.time >= at - 1e-6f; }
 
 		/// <summary>Plays frames of dt seconds until the given time has passed.</summary>
 		public static void Run(float seconds, float dt = 0.02f)
