@@ -421,6 +421,7 @@ public class MenuTests
 	{
 		Start();
 		var p = PauseLevel();
+		Run(70);
 		Tap(p.button);
 		Paused(p, true);
 		Tap(p.exit);

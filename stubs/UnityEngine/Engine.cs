@@ -16,9 +16,9 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
-		static readonly List<(MonoBehaviour owner, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
-		static readonly List<(MonoBehaviour owner, IEnumerator routine, float at, int frame)> routines = new List<(MonoBehaviour, IEnumerator, float, int)>();
-		static readonly List<(Object target, float at)> destroys = new List<(Object, float)>();
+		static readonly List<(MonoBehaviour owner, string method, double at)> invokes = new List<(MonoBehaviour, string, double)>();
+		static readonly List<(MonoBehaviour owner, IEnumerator routine, double at, int frame)> routines = new List<(MonoBehaviour, IEnumerator, double, int)>();
+		static readonly List<(Object target, double at)> destroys = new List<(Object, double)>();
 		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		internal static string[] buildList = new string[0];
@@ -41,7 +41,7 @@ namespace UnityEngine
 			objects.Clear(); behaviours.Clear(); pendingAwake.Clear(); invokes.Clear(); routines.Clear(); destroys.Clear();
 			builders.Clear(); buildList = new string[0]; pendingLevel = null; makingAsset = false; building = 0; frame = 0; fixedTime = 0;
 			quit = false; urls.Clear(); errors.Clear();
-			Time.time = 0; Time.timeScale = 1; Time.frameDelta = 0;
+			Time.now = 0; Time.timeScale = 1; Time.frameDelta = 0;
 			Screen.width = 800; Screen.height = 480;
 			Input.Clear(); Input.axes.Clear(); Input.acceleration = Vector3.zero;
 			Application.isEditor = false; Application.loadedLevel = 0; Application.loadedLevelName = null;
@@ -91,7 +91,7 @@ namespace UnityEngine
 		{
 			frame++;
 			Time.frameDelta = dt * Time.timeScale;
-			Time.time += Time.frameDelta;
+			Time.now += Time.frameDelta;
 			for (bool more = true; more;)
 			{
 				more = false;
@@ -120,8 +120,8 @@ namespace UnityEngine
 			Input.Clear();
 		}
 
-		/// <summary>Whether a time of scaled Time.time has come, allowing for float rounding.</summary>
-		static bool Due(float at) { return Time.time >= at - 1e-6f; }
+		/// <summary>Whether a time of the scaled clock has come, allowing for float rounding.</summary>
+		static bool Due(double at) { return Time.now >= at - 1e-6f; }
 
 		/// <summary>Plays frames of dt seconds until the given time has passed.</summary>
 		public static void Run(float seconds, float dt = 0.02f)
@@ -207,7 +207,7 @@ namespace UnityEngine
 			Console.Error.WriteLine(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
 		}
 
-		internal static void Later(MonoBehaviour mb, string method, float delay) { invokes.Add((mb, method, Time.time + delay)); }
+		internal static void Later(MonoBehaviour mb, string method, float delay) { invokes.Add((mb, method, Time.now + delay)); }
 
 		/// <summary>Runs a coroutine to its next yield now; it resumes next frame, or after WaitForSeconds.</summary>
 		internal static void Run(MonoBehaviour mb, IEnumerator routine)
@@ -218,10 +218,10 @@ namespace UnityEngine
 			}
 			catch (Exception e) { Log(e); return; }
 			var wait = routine.Current as WaitForSeconds;
-			routines.Add((mb, routine, Time.time + (wait == null ? 0 : wait.seconds), frame));
+			routines.Add((mb, routine, Time.now + (wait == null ? 0 : wait.seconds), frame));
 		}
 
-		internal static void Destroy(Object target, float delay) { destroys.Add((target, Time.time + delay)); }
+		internal static void Destroy(Object target, float delay) { destroys.Add((target, Time.now + delay)); }
 
 		internal static void DestroyNow(Object target)
 		{
@@ -310,7 +310,9 @@ namespace UnityEngine
 	{
 		internal static float frameDelta;
 		internal static bool inFixedStep;
-		public static float time { get; internal set; }
+		/// <summary>The scaled clock, kept in double as the engine keeps it; time reads it as a float.</summary>
+		internal static double now;
+		public static float time { get { return (float)now; } }
 		/// <summary>The frame's scaled time; the fixed step inside FixedUpdate.</summary>
 		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameDelta; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;

@@ -41,13 +41,13 @@ namespace UnityEngine
 		public float volume { get; set; } = 1;
 		public float pitch { get; set; } = 1;
 		public bool ignoreListenerVolume { get; set; }
-		float playedAt = float.NegativeInfinity;
+		double playedAt = double.NegativeInfinity;
 		/// <summary>The clips given to PlayOneShot, with their volumes, in order.</summary>
 		[NonSerialized] public readonly List<(AudioClip clip, float volume)> oneShots = new List<(AudioClip, float)>();
 
-		public void Play() { playedAt = Time.time; }
+		public void Play() { playedAt = Time.now; }
 		/// <summary>True for the clip's length after Play, while enabled.</summary>
-		public bool isPlaying { get { return enabled && clip is not null && Time.time < playedAt + clip.length; } }
+		public bool isPlaying { get { return enabled && clip is not null && Time.now < playedAt + clip.length; } }
 		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1); }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { oneShots.Add((clip, volumeScale)); }
 	}
@@ -68,7 +68,8 @@ namespace UnityEngine
 	public class AnimationState
 	{
 		internal Animation owner;
-		internal float playedAt, from;
+		internal double playedAt;
+		internal float from;
 		public AnimationState(AnimationClip clip, string name) { this.clip = clip; this.name = name; }
 		public AnimationClip clip { get; }
 		public string name { get; }
@@ -85,7 +86,7 @@ namespace UnityEngine
 				WrapMode mode = wrapMode == WrapMode.Default ? owner.wrapMode : wrapMode;
 				if (mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever) return true;
 				float left = (speed >= 0 ? 1 - from : from) * length;
-				return (Time.time - playedAt) * Math.Abs(speed) < left;
+				return (Time.now - playedAt) * Math.Abs(speed) < left;
 			}
 		}
 	}
@@ -110,7 +111,7 @@ namespace UnityEngine
 		{
 			current = this[name];
 			if (current == null) return false;
-			current.playedAt = Time.time;
+			current.playedAt = Time.now;
 			current.from = current.normalizedTime;
 			return true;
 		}
