@@ -125,6 +125,9 @@ public class LevelTests
 		Run(0.2f);
 		Assert.False(l.checkpointButton.GetComponent<checkpoint_button_script>().reset_rigidbodies_on_button_press);
 		Assert.True(l.checkpointButton.animation.IsPlaying("checkpoint idle"));
+		trigger.SendMessage("OnTriggerEnter");
+		Step();
+		Assert.True(door.animation.isPlaying);
 	}
 
 	[Fact]

@@ -70,12 +70,15 @@ namespace UnityEngine
 		internal Animation owner;
 		internal double playedAt;
 		internal float from;
+		internal bool played;
+		float time;
 		public AnimationState(AnimationClip clip, string name) { this.clip = clip; this.name = name; }
 		public AnimationClip clip { get; }
 		public string name { get; }
 		public float length { get { return clip.length; } }
 		public float speed { get; set; } = 1;
-		public float normalizedTime { get; set; }
+		/// <summary>Where Play starts the state; a Default or Once state that has played to its end is rewound to 0.</summary>
+		public float normalizedTime { get { return played && !playing ? 0 : time; } set { time = value; played = false; } }
 		public WrapMode wrapMode { get; set; }
 
 		/// <summary>Plays until its length has passed at its speed, from where it started; looping modes never end.</summary>
@@ -111,8 +114,9 @@ namespace UnityEngine
 		{
 			current = this[name];
 			if (current == null) return false;
-			current.playedAt = Time.now;
 			current.from = current.normalizedTime;
+			current.playedAt = Time.now;
+			current.played = true;
 			return true;
 		}
 		public bool isPlaying { get { return current != null && current.playing; } }
