@@ -135,7 +135,7 @@ namespace UnityEngine
 		/// <summary>Gives a touch for the next frame.</summary>
 		public static void Touch(TouchPhase phase, Vector2 position, int tapCount = 1)
 		{
-			Input.touchList.Add(new Touch { phase = phase, position = position, tapCount = tapCount, fingerId = Input.touchList.Count });
+			Input.touchList.Add(new Touch { phase = phase, position = position, tapCount = tapCount });
 		}
 		public static void KeyDown(KeyCode key) { Input.keysDown.Add(key); }
 		public static void KeyUp(KeyCode key) { Input.keysUp.Add(key); }
@@ -342,7 +342,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 		public int tapCount;

@@ -199,7 +199,6 @@ namespace UnityEngine
 
 		/// <summary>The first direct child with this name, or null.</summary>
 		public Transform FindChild(string name) { return children.FirstOrDefault(c => c.name == name); }
-		public int childCount { get { return children.Count; } }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 

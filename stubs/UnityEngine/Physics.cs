@@ -20,7 +20,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
 		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;
 
