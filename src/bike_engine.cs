@@ -11,6 +11,7 @@ public class bike_engine : MonoBehaviour
 	public GameObject rearlight;
 	private float nextjump=0.0f;
 	public bool makejumpsound=false;
+	private bool jumppressed=false;
 
 
 	public float max_rpm=50f;
@@ -35,6 +36,12 @@ void Start ()
 		rearwheel.rigidbody.maxAngularVelocity = frontwheel.rigidbody.maxAngularVelocity = max_rpm;
 		// The body's spin is capped at 4 rad/s, independent of max_rpm.
 		bike.rigidbody.maxAngularVelocity=4;
+}
+
+void Update ()
+{
+		// A press is kept until the next physics step reads it, so none is missed or read twice.
+		if(Input.GetButtonDown("Jump")) jumppressed=true;
 }
 
 void FixedUpdate () 
@@ -65,12 +72,13 @@ void FixedUpdate ()
 		}
 		Debug.DrawRay(jumpraycast.transform.position,-jumpraycast.transform.up);
 		// Grounded within 1 unit, and jumpinterval seconds since the last jump.
-		if( Input.GetButtonDown("Jump") && Physics.Raycast(jumpraycast.transform.position,-jumpraycast.transform.up,1.0f) && Time.time>nextjump){
+		if( jumppressed && Physics.Raycast(jumpraycast.transform.position,-jumpraycast.transform.up,1.0f) && Time.time>nextjump){
 				springjoint[2].spring=500;
 			// The spring is stiffened first; jump() fires 0.15 s later and relaxes it.
 			Invoke("jump",0.15f);
 			nextjump = Time.time + jumpinterval;
 			}
+		jumppressed=false;
 
 		// Smoke follows rear wheel spin, clamped to 10..50.
 		exhaust_smoke.particleSystem.emissionRate= Mathf.Clamp(rearwheel.rigidbody.angularVelocity.magnitude,10f,50f);

@@ -134,7 +134,8 @@ public class RideTests
 		Assert.Equal(0, springs[1].spring);
 
 		ButtonDown("Jump");
-		Step();
+		Step(0.01f); // a frame with no physics step: the press waits for the next one
+		Step(0.01f);
 		Assert.Equal(500, springs[2].spring);
 		Run(0.2f);
 		Assert.True(be.makejumpsound);
