@@ -72,13 +72,15 @@ public class billboard : MonoBehaviour {
 	}
 	
 	void Update() {
-		// Runs every frame while the level is over, so movecamera and showscores get scheduled
-		// again on each frame; playsound guards itself with a flag.
+		// Runs every frame while the level is over, so movecamera gets scheduled again on each
+		// frame; showscores is scheduled once, on the frame that playsound's flag marks as the first.
 		if(le.islevelend) {
+			if(playsoundonce) Invoke ("showscores", 3);
 			playsound ();
 			Invoke ("movecamera", 2);
-			Invoke ("showscores", 3);
 		}
+		// Once the stars have brought the buttons in, their taps are read every frame.
+		if(buttons.activeSelf) buttonsinput();
 	}
 	
 	void showscores () {

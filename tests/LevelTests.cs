@@ -289,6 +289,7 @@ public class LevelTests
 		Assert.Equal(new[] { true, false, false }, b.stars.Select(s => s.activeSelf));
 		Run(1.5f);
 		Assert.True(b.stars.All(s => s.activeSelf) && b.besttime.activeSelf && b.restart.activeInHierarchy);
+		Assert.False(b.msg.transform.parent.animation.isPlaying);
 		Assert.Equal(new[] { "ach_level1" }, Client().achievements);
 		Tap(b.leaderboard);
 		Step();
