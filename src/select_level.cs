@@ -63,9 +63,12 @@ public class select_level : MonoBehaviour
 			if(touch.phase==TouchPhase.Began)
 			{	
 				touchedlevelname= otd.touched_object;
-				// Finds the tile by the touched object's name; if nothing matches, FindTransform
-				// returns null and .gameObject throws.
-				buffer= FindTransform(transform, touchedlevelname).gameObject;
+				// Finds the tile by the touched object's name; a touch on nothing or on what is not a
+				// level tile (such as a page arrow) is left to nextpage.
+				Transform tile= FindTransform(transform, touchedlevelname);
+				if(tile==null || tile.GetComponent<show_level_stats>()==null)
+					continue;
+				buffer= tile.gameObject;
 				buffer.animation.Play();
 				audio.PlayOneShot(click);
 				

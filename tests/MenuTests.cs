@@ -341,6 +341,7 @@ public class MenuTests
 		Tap(l.tiles[1]);
 		Run(0.5f);
 		Assert.Equal("level2", Application.loadedLevelName);
+		Assert.Empty(errors);
 	}
 
 	[Theory]
