@@ -9,16 +9,16 @@ public class water_upthrust : MonoBehaviour {
 	void Update ()
 	{
 		// The rider is looked up until found, since it may appear after this object. Before that,
-		// player is null and a trigger entry would throw.
+		// player is null and a trigger entry kills nobody.
 		if(player == null)
 			{player = GameObject.FindGameObjectWithTag("rider");
-				rd = player.GetComponent<rider_death>();
+				if(player != null) rd = player.GetComponent<rider_death>();
 			 }
 	}
 
 	void OnTriggerEnter(Collider col)
 	{
-		if(col.gameObject.name == player.name)
+		if(player != null && col.gameObject.name == player.name)
 		{
 			rd.kill();
 		}

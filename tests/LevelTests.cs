@@ -181,6 +181,9 @@ public class LevelTests
 	public void Water_kills_on_entry_and_drags_bodies_inside()
 	{
 		Start();
+		Build(() => Obj("water").AddComponent<water_upthrust>());
+		Step(); // no rider yet
+		Assert.Empty(errors);
 		var l = Level.Load();
 		GameObject water = null;
 		Build(() => (water = Obj("water")).AddComponent<water_upthrust>());
