@@ -29,9 +29,8 @@ public class reset_on_checkpoint : MonoBehaviour
 	{
 		if(cbs.reset_rigidbodies_on_button_press)
 		{
-			// Both position and rotation must differ, so a body only moved or only rotated is not
-			// reset.
-			if(transform.position != initpos && transform.rotation!= initrot)
+			// A body that has moved or rotated is put back.
+			if(transform.position != initpos || transform.rotation!= initrot)
 			{
 				   transform.position= initpos;
 				   transform.rotation= initrot;

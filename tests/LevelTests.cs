@@ -99,8 +99,7 @@ public class LevelTests
 		Assert.Equal(255, l.cp1.transform.FindChild("line2").GetComponent<LineRenderer>().endColor.g);
 		Assert.Equal("buzzer", l.cp1.audio.oneShots.Single().clip.name);
 
-		crate.transform.position = new Vector3(3, 0, 0);
-		crate.transform.rotation = Quaternion.Euler(0, 0, 30);
+		crate.transform.position = new Vector3(3, 0, 0); // moved, not rotated
 		lift.SendMessage("OnTriggerEnter", l.Part("body").collider);
 		ramp.SendMessage("OnTriggerExit");
 		trigger.SendMessage("OnTriggerEnter");
