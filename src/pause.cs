@@ -98,9 +98,8 @@ public class pause : MonoBehaviour {
 		if(otd.touched_object==exit_button.gameObject.name)
 		{
 			 
-			// Pressing exit animates the exit_yes button, not exit_button itself.
-			exit_yes_button.animation["gui button down"].speed= 1f/Time.timeScale;
-			exit_yes_button.animation.Play("gui button down");
+			exit_button.animation["gui button down"].speed= 1f/Time.timeScale;
+			exit_button.animation.Play("gui button down");
 			audio.PlayOneShot(click);
 			Invoke("exit", Time.timeScale * 0.3f);
 			otd.touchcomplete(true);
@@ -130,6 +129,8 @@ public class pause : MonoBehaviour {
 	void pausein()
 	{
 		hideguibuttons();
+		// The menu's clicks stay audible while the listener is muted, unless sound fx are off.
+		audio.ignoreListenerVolume= AudioListener.volume > 0;
 		AudioListener.volume= 0;
 		// A tiny timeScale is used rather than zero so scaled delays and the inverse speeds above
 		// stay finite.
