@@ -62,9 +62,8 @@ public class settings : MonoBehaviour {
 		graphics = PlayerPrefs.GetInt("graphics_level", 1);
 		camera_mode = PlayerPrefs.GetInt("camera_mode", 0);
 		// Base scales are captured once before any highlight runs, so later scaling multiplies
-		// these originals rather than compounding each frame. tiltsize is taken from the touch
-		// button, so both share its scale.
-		touchsize = setting_touch.transform.localScale; tiltsize = setting_touch.transform.localScale; smallsize = setting_small.transform.localScale ; largesize = setting_large.transform.localScale;controltypehighlight();
+		// these originals rather than compounding each frame.
+		touchsize = setting_touch.transform.localScale; tiltsize = setting_tilt.transform.localScale; smallsize = setting_small.transform.localScale ; largesize = setting_large.transform.localScale;controltypehighlight();
 		
 		//Analytics
 		if(GoogleAnalytics.instance){
@@ -251,7 +250,7 @@ public class settings : MonoBehaviour {
 			graphics_high_mesh.color = new Color(255, 255, 255);
 			graphics_mid_mesh.color = new Color(255, 174, 0);
 			graphics_low_mesh.color = new Color(255, 255, 255);
-			graphics_high.transform.localScale = largesize*0.8f;
+			graphics_high.transform.localScale = smallsize*0.8f;
 			graphics_mid.transform.localScale = largesize*1.1f;
 			graphics_low.transform.localScale = smallsize*0.8f;
 		}
