@@ -43,7 +43,7 @@ public class bike_engine_touch : MonoBehaviour {
 	public string touch_or_tilt;									// control scheme selected
 	public float tilt_sensitivity = 3f;								// sensitivity of tilt
 	
-	byte pushjump;													// check for jump
+	int pushjump;													// check for jump
 	public float jumpinterval = 1f;									// interval of each jump
 	
 	float accelerometer;											// value for accelerometer
