@@ -56,6 +56,8 @@ public class gui_mainmenu : MonoBehaviour {
 				}
 				login_button.animation.Play("button press rotate");
 				
+				// A slide-out still pending would hide the buttons shown again here.
+				CancelInvoke("hidebuttons_play");
 				leaderboard_button.SetActive(true);
 				achievement_button.SetActive(true);
 
@@ -97,6 +99,7 @@ public class gui_mainmenu : MonoBehaviour {
 			if(!info_on){
 				info_button.animation.Play("button press rotate");
 				
+				CancelInvoke("hidebuttons_info");
 				fb_button.SetActive(true);
 				gplus_button.SetActive(true);
 				

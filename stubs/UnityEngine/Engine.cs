@@ -208,6 +208,7 @@ namespace UnityEngine
 		}
 
 		internal static void Later(MonoBehaviour mb, string method, float delay) { invokes.Add((mb, method, Time.now + delay)); }
+		internal static void CancelLater(MonoBehaviour mb, string method) { invokes.RemoveAll(i => ReferenceEquals(i.owner, mb) && i.method == method); }
 
 		/// <summary>Runs a coroutine to its next yield now; it resumes next frame, or after WaitForSeconds.</summary>
 		internal static void Run(MonoBehaviour mb, IEnumerator routine)

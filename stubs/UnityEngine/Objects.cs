@@ -213,6 +213,8 @@ namespace UnityEngine
 
 		/// <summary>Calls the named method once, after delay seconds of scaled time.</summary>
 		public void Invoke(string methodName, float time) { Engine.Later(this, methodName, time); }
+		/// <summary>Drops this behaviour's pending invokes of the named method.</summary>
+		public void CancelInvoke(string methodName) { Engine.CancelLater(this, methodName); }
 		public void StartCoroutine(IEnumerator routine) { Engine.Run(this, routine); }
 		public void StartCoroutine(string methodName) { Engine.Call(this, methodName, null, false); }
 	}
