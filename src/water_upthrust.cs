@@ -1,10 +1,12 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Water area: kills the rider on entry and gives any body inside a drag of 10.
 /// </summary>
 public class water_upthrust : MonoBehaviour {
 	GameObject player; rider_death rd;
+	Dictionary<Rigidbody, float> drags = new Dictionary<Rigidbody, float>();	// each body's drag before it came in
 	
 	void Update ()
 	{
@@ -29,6 +31,7 @@ public class water_upthrust : MonoBehaviour {
 	{
 		if (col.rigidbody!=null)
 		{
+			if(!drags.ContainsKey(col.rigidbody)) drags[col.rigidbody]= col.rigidbody.drag;
 			col.rigidbody.drag=10f;
 		}
 
@@ -36,6 +39,12 @@ public class water_upthrust : MonoBehaviour {
 
 	void OnTriggerExit (Collider col)
 	{
+		// A body that leaves the water gets its own drag back.
+		if (col.rigidbody!=null && drags.ContainsKey(col.rigidbody))
+		{
+			col.rigidbody.drag= drags[col.rigidbody];
+			drags.Remove(col.rigidbody);
+		}
 		}
 
 
