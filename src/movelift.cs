@@ -39,7 +39,7 @@ public class movelift : MonoBehaviour {
 			// During a checkpoint reset the cage snaps back to its start and stops until touched
 			// again.
 			smoothlerp = 0.0f;
-			movecage();
+			transform.position = initpos;
 			movethelift =false;	
 		}
 		
