@@ -50,6 +50,8 @@ public class rider_death : MonoBehaviour
 	{
 		Debug.Log("I hit my head with " + headhit.gameObject.name);
 		
+		// Each hit is judged on its own, so a filtered one does not spare a real one in the same frame.
+		iscorrecthit= true;
 		for(int i=0; i<nocollision.Length; i++)
 		{
 			if(headhit.gameObject.name==nocollision[i].name)
