@@ -12,9 +12,8 @@ public class tire_sound : MonoBehaviour {
 	public AudioClip[] tirescreech_sound;
 
 	void Update () {
-		// Divides by the fixed step though this runs in Update, so the value is a per-frame change
-		// scaled by that step, not a true rate.
-		acc = (bike.rigidbody.velocity.magnitude - oldvel)/Time.fixedDeltaTime;
+		// The change in speed since the last frame, per second.
+		acc = (bike.rigidbody.velocity.magnitude - oldvel)/Time.deltaTime;
 		oldvel = bike.rigidbody.velocity.magnitude;
 		// Only a deceleration between 15 and 20 above speed 8 triggers; volume is acc/-300, from
 		// 0.05 to about 0.067.
