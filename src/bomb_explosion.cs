@@ -37,7 +37,7 @@ public class bomb_explosion : MonoBehaviour {
 		// stays current.
 		if(player == null) {
 			player = GameObject.FindGameObjectWithTag("rider");
-			rd = player.GetComponent<rider_death>();
+			if(player != null) rd = player.GetComponent<rider_death>();
 		}
 		enablebomb();
 		disablebomb();

@@ -46,8 +46,9 @@ public class checkpoint_button_script : MonoBehaviour {
 	void Update () {
 	
 		// The rider is looked up every frame because each respawn destroys the bike and clones a
-		// new one, so a reference cached once would go stale.
-		rd = GameObject.FindGameObjectWithTag("rider").GetComponent<rider_death>();
+		// new one, so a reference cached once would go stale; until a rider exists, rd stays unset.
+		GameObject rider = GameObject.FindGameObjectWithTag("rider");
+		if(rider != null) rd = rider.GetComponent<rider_death>();
 		// Touches are matched by object name, so any other object with this name on the GUI layer
 		// would also trigger the button.
 		if(otd.touched_object == gameObject.name){
