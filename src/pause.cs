@@ -143,7 +143,8 @@ public class pause : MonoBehaviour {
 	void pauseout()
 	{
 		Time.timeScale= 1.0f;
-		AudioListener.volume=1;
+		// Sound fx come back only when the saved setting has them on, as level_music sets them.
+		AudioListener.volume=PlayerPrefs.GetInt("sound_fx",1);
 		pausemenu.SetActive(false);
 		pausemenubk.SetActive(false);
 		showguibuttons();

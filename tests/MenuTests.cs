@@ -447,6 +447,19 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void Resume_leaves_sound_fx_off_when_they_are_set_off()
+	{
+		Start();
+		PlayerPrefs.SetInt("sound_fx", 0);
+		var p = PauseLevel();
+		Tap(p.button);
+		Tap(p.resume);
+		Run(0.35f);
+		Assert.False(p.menu.activeSelf);
+		Assert.Equal(0, AudioListener.volume);
+	}
+
+	[Fact]
 	public void Pause_restart_reloads_the_level_and_exit_yes_quits()
 	{
 		Start();
