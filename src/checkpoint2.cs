@@ -20,9 +20,9 @@ public class checkpoint2 : MonoBehaviour {
 	public float ck2timestart;										// individual timer of checkpoint2
 	
 	/// <summary>
-	/// Despite the name this is green; components above 1 are treated as 1.
+	/// Components above 1 are treated as 1.
 	/// </summary>
-	Color blue = new Color(0, 255, 0);								// crossed line color
+	Color green = new Color(0, 255, 0);								// crossed line color
 	
 	void Awake() {
 		dirtbike_clone = GameObject.FindGameObjectWithTag("spawn");
@@ -48,9 +48,9 @@ public class checkpoint2 : MonoBehaviour {
 			// Respawn is placed 5 units back along X from the checkpoint so the bike does not
 			// restart inside the trigger.
 			inst_bike.spawnposition =  transform.position + new Vector3(-5, 0, 0);
-			line1.SetColors(blue, blue);												// set line render color
-			line2.SetColors(blue, blue);												// set line render color
-			line3.SetColors(blue, blue);												// set line render color
+			line1.SetColors(green, green);												// set line render color
+			line2.SetColors(green, green);												// set line render color
+			line3.SetColors(green, green);												// set line render color
 			audio.PlayOneShot(buzzer, 1f);										// play buzzer
 		}
 	}
