@@ -47,10 +47,10 @@ public class movelift : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider col)
 	{	
-		string coltag = col.gameObject.name;
+		string colname = col.gameObject.name;
 		
 		// Names are compared, not tags, so only bike parts with these exact names start the lift.
-		if(coltag == "body" || coltag=="front_wheel" || coltag == "rear_wheel"){
+		if(colname == "body" || colname=="front_wheel" || colname == "rear_wheel"){
 		    
 			movethelift = true;
 		}
