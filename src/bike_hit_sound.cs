@@ -8,10 +8,10 @@ public class bike_hit_sound : MonoBehaviour {
 	public AudioClip[] metal;			// audio clips
 	
 	public GameObject metalspark;		// particle effect
-	ParticleEmitter isspark;			// stop emitter property
+	ParticleEmitter sparkemitter;			// stop emitter property
 	
 	void Awake (){
-		isspark = metalspark.GetComponent<ParticleEmitter>();
+		sparkemitter = metalspark.GetComponent<ParticleEmitter>();
 	}
 	
 	void OnCollisionEnter(Collision hit) {
@@ -19,13 +19,13 @@ public class bike_hit_sound : MonoBehaviour {
 			Debug.Log("metal hit with " + hit.gameObject.name);
 			// play clip
 			audio.PlayOneShot(metal[Random.Range (0, metal.Length)], Random.Range (1, 5) * 0.1f);
-			isspark.emit = true;
+			sparkemitter.emit = true;
 		}
 		// Scheduled on every collision, so any hit stops sparks half a second later.
 		Invoke ("stopspark", 0.5f);
 	}
 	// stop particle effect
 	void stopspark() {
-		isspark.emit = false;
+		sparkemitter.emit = false;
 	}
 }
