@@ -30,7 +30,7 @@ public class bike_engine_touch : MonoBehaviour {
 	public int jumpforce = 300;										// vertical force applied on bike
 	public int downforce = 20;										// downward force applied when bike is moving
 	
-	float i;
+	float torqueramp;
 	
 	SpringJoint[] springjoint;										// components of different joint
 	
@@ -118,8 +118,8 @@ public class bike_engine_touch : MonoBehaviour {
 				if(gas.HitTest(t.position)) {
 					// Torque ramps up at 100 per second and is capped at torque, e.g. 15 is
 					// reached after 0.15 s of holding gas.
-					i += Time.deltaTime * 100;
-					smoothtorque = Mathf.Clamp(i, 0, torque);
+					torqueramp += Time.deltaTime * 100;
+					smoothtorque = Mathf.Clamp(torqueramp, 0, torque);
 					rearwheel.rigidbody.maxAngularVelocity = frontwheel.rigidbody.maxAngularVelocity = max_rpm;
 					rearwheel.rigidbody.AddTorque(Vector3.back * smoothtorque * Time.deltaTime * 1000);
 					
@@ -132,7 +132,7 @@ public class bike_engine_touch : MonoBehaviour {
 			// release acceleration
 			if(t.phase == TouchPhase.Ended) {
 				if(gas.HitTest(t.position)) {
-					i = 0f;
+					torqueramp = 0f;
 				}
 			}
 			// brake
