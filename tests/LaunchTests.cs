@@ -22,7 +22,7 @@ public class LaunchTests
 	}
 
 	[Fact]
-	public void J1_launch_counts_signs_in_and_loads_the_main_menu_keeping_graphics()
+	public void Launch_counts_signs_in_and_loads_the_main_menu_keeping_graphics()
 	{
 		Start();
 		PlayerPrefs.SetInt("graphics_level", 0);

@@ -12,7 +12,7 @@ public class LevelTests
 	static timer Timer(Level l) { return l.timer.GetComponent<timer>(); }
 
 	[Fact]
-	public void J10_start_stars_crashes_and_end_run_the_timer_and_save_the_run()
+	public void Start_stars_crashes_and_end_run_the_timer_and_save_the_run()
 	{
 		Start();
 		var l = Level.Load();
@@ -74,7 +74,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J11_checkpoint_moves_the_respawn_and_its_button_respawns_rewinds_and_resets_the_level()
+	public void Checkpoint_moves_the_respawn_and_its_button_respawns_rewinds_and_resets_the_level()
 	{
 		Start();
 		var l = Level.Load();
@@ -143,7 +143,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J12_a_head_hit_kills_the_rider_unless_listed_in_nocollision()
+	public void A_head_hit_kills_the_rider_unless_listed_in_nocollision()
 	{
 		Start();
 		var l = Level.Load();
@@ -282,7 +282,7 @@ public class LevelTests
 	static AndroidClient Client() { return (AndroidClient)((PlayGamesPlatform)Social.Active).client; }
 
 	[Fact]
-	public void J13_the_board_shows_times_and_stars_submits_the_score_and_its_buttons_work()
+	public void The_board_shows_times_and_stars_submits_the_score_and_its_buttons_work()
 	{
 		var b = Finish(3, true);
 		Assert.Equal(new[] { "1:05:50", "5.00", "1:10:50" }, new[] { b.time.text, b.penalty.text, b.total.text });

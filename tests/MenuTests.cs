@@ -59,7 +59,7 @@ public class MenuTests
 	static bool Orange(GameObject button) { var c = button.GetComponent<TextMesh>().color; return c.r == 255 && c.g == 174 && c.b == 0; }
 
 	[Fact]
-	public void J2_main_menu_intro_then_play_and_exit_open_and_close()
+	public void Main_menu_intro_then_play_and_exit_open_and_close()
 	{
 		Start();
 		var m = MainMenu(false);
@@ -134,7 +134,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J3_play_games_menu_signs_in_slides_buttons_and_opens_uis_and_links()
+	public void Play_games_menu_signs_in_slides_buttons_and_opens_uis_and_links()
 	{
 		Start();
 		var b = PlayGamesMenu();
@@ -172,7 +172,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J4_settings_store_highlight_apply_and_save_each_choice()
+	public void Settings_store_highlight_apply_and_save_each_choice()
 	{
 		Start();
 		var m = MainMenu(true);
@@ -227,7 +227,7 @@ public class MenuTests
 	[InlineData(1, 1)]
 	[InlineData(0, 0)]
 	[InlineData(1, 0)]
-	public void J5_saved_music_and_sound_choices_switch_level_and_menu_audio(int music, int fx)
+	public void Saved_music_and_sound_choices_switch_level_and_menu_audio(int music, int fx)
 	{
 		Start();
 		PlayerPrefs.SetInt("background_music", music);
@@ -310,7 +310,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J6_level_select_shows_stats_locks_pages_and_loads_an_open_level()
+	public void Level_select_shows_stats_locks_pages_and_loads_an_open_level()
 	{
 		Start();
 		Played(1, 3, 75.456f);
@@ -418,7 +418,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J14_pause_freezes_and_its_menu_resumes_exits_no_and_goes_to_main_menu()
+	public void Pause_freezes_and_its_menu_resumes_exits_no_and_goes_to_main_menu()
 	{
 		Start();
 		var p = PauseLevel();
@@ -508,7 +508,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J17_game_completed_sizes_fonts_fades_and_its_buttons_review_and_go_to_main_menu()
+	public void Game_completed_sizes_fonts_fades_and_its_buttons_review_and_go_to_main_menu()
 	{
 		Start();
 		var b = LastLevel();

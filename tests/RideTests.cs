@@ -14,7 +14,7 @@ public class RideTests
 	static SpringJoint[] Springs(Level l) { return l.Part("middle spine").GetComponents<SpringJoint>(); }
 
 	[Fact]
-	public void J7_touch_controls_lay_out_and_drive_brake_lean_and_jump()
+	public void Touch_controls_lay_out_and_drive_brake_lean_and_jump()
 	{
 		Start();
 		PlayerPrefs.SetString("control_type", "touch");
@@ -97,7 +97,7 @@ public class RideTests
 	}
 
 	[Fact]
-	public void J8_axes_drive_brake_lean_and_jump_only_when_grounded()
+	public void Axes_drive_brake_lean_and_jump_only_when_grounded()
 	{
 		Start();
 		bike_engine be = null;
@@ -150,7 +150,7 @@ public class RideTests
 	}
 
 	[Fact]
-	public void J9_spawn_clones_the_bike_the_camera_follows_its_body_and_the_shadow_keeps_its_offset()
+	public void Spawn_clones_the_bike_the_camera_follows_its_body_and_the_shadow_keeps_its_offset()
 	{
 		Start();
 		var l = Level.Load();
@@ -182,7 +182,7 @@ public class RideTests
 	}
 
 	[Fact]
-	public void J15_engine_screech_jump_hit_and_dirt_sounds_and_effects()
+	public void Engine_screech_jump_hit_and_dirt_sounds_and_effects()
 	{
 		Start();
 		var l = Level.Load();
@@ -253,7 +253,7 @@ public class RideTests
 	}
 
 	[Fact]
-	public void J16_ramps_move_turn_and_launch_force_zones_push_triggers_release_and_terrain_gets_its_material()
+	public void Ramps_move_turn_and_launch_force_zones_push_triggers_release_and_terrain_gets_its_material()
 	{
 		Start();
 		var l = Level.Load();
@@ -311,7 +311,7 @@ public class RideTests
 	}
 
 	[Fact]
-	public void J18_explosion_fire_hose_and_smoke_effects()
+	public void Explosion_fire_hose_and_smoke_effects()
 	{
 		Start();
 		GameObject near = null, far = null, fire = null, hose = null, smoke = null;
@@ -363,7 +363,7 @@ public class RideTests
 	}
 
 	[Fact]
-	public void J19_background_covers_the_screen_and_the_hud_sits_at_its_viewport_points()
+	public void Background_covers_the_screen_and_the_hud_sits_at_its_viewport_points()
 	{
 		Start();
 		var l = Level.Load();
