@@ -90,18 +90,18 @@ public class billboard : MonoBehaviour {
 		int mins = Mathf.FloorToInt(time/60);
 		int secs = Mathf.FloorToInt(time - (mins*60));
 		// Hundredths of a second, e.g. 75.456 s shows as 1:15:45.
-		int msecs = (int)((time - (int)time)*100);
+		int csecs = (int)((time - (int)time)*100);
 		
-		tv.text = string.Format("{0:0}:{1:00}:{2:00}",mins,secs,msecs);
+		tv.text = string.Format("{0:0}:{1:00}:{2:00}",mins,secs,csecs);
 		tpv.text = (pls.no_of_respawns * pls.time_penelty).ToString("0.00");
 		
 		// Each respawn adds time_penelty, e.g. 2 respawns at 5 s add 10 s to the total.
 		float totaltime = time + (pls.no_of_respawns * pls.time_penelty);
 		int minst = Mathf.FloorToInt(totaltime/60);
 		int secst = Mathf.FloorToInt(totaltime - (minst*60));
-		int msecst = (int)((totaltime - (int)totaltime)*100);
+		int csecst = (int)((totaltime - (int)totaltime)*100);
 		
-		ttv.text = string.Format("{0:0}:{1:00}:{2:00}",minst,secst,msecst);
+		ttv.text = string.Format("{0:0}:{1:00}:{2:00}",minst,secst,csecst);
 		
 		StartCoroutine(showstars());
 		

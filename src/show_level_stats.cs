@@ -49,9 +49,9 @@ public class show_level_stats : MonoBehaviour {
 			timetoshow = PlayerPrefs.GetFloat(gameObject.name+" :time_taken");
 		int minutes = Mathf.FloorToInt(timetoshow / 60F);
 		int seconds = Mathf.FloorToInt(timetoshow - minutes * 60);
-		int milliSeconds = (int)((timetoshow - (int)timetoshow) * 100F);
+		int centiSeconds = (int)((timetoshow - (int)timetoshow) * 100F);
 		
-		time_mesh.text = string.Format("{0:0}:{1:00}:{2:00}", minutes, seconds, milliSeconds);
+		time_mesh.text = string.Format("{0:0}:{1:00}:{2:00}", minutes, seconds, centiSeconds);
 	}
 	
 	void showstars()
